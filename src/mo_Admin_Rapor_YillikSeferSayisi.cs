@@ -1,0 +1,8 @@
+namespace OtogarSistemiMobil
+{
+    public class mo_Admin_Rapor_YillikSeferSayisi
+    {
+        public string Metin { get; set; }
+        public decimal Sayi { get; set; }
+    }
+}

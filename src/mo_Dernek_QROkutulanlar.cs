@@ -1,0 +1,13 @@
+using System;
+
+namespace OtogarSistemiMobil
+{
+    public class mo_Dernek_QROkutulanlar
+    {
+        public int KayitId { get; set; }
+        public DateTime TarihSaat { get; set; }
+        public string FirmaAdi { get; set; }
+        public string Plaka { get; set; }
+        public string SoforAdiSoyadi { get; set; }
+    }
+}
