@@ -1,4 +1,3 @@
-using OtogarSistemiMobil.Models;
 using Syncfusion.Data;
 using Syncfusion.SfDataGrid.XForms;
 using System;

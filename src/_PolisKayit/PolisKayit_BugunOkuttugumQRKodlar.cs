@@ -1,4 +1,3 @@
-using OtogarSistemiMobil._CikisKapisi;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.Data;
 using Syncfusion.SfDataGrid.XForms;

@@ -1,4 +1,3 @@
-using CurrentPlugin;
 using FFImageLoading.Forms;
 using System;
 using System.Collections.Generic;
@@ -6,14 +5,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.Data.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
-using CurrentPlugin.Models;
 using Xamarin.Essentials;
-using OtogarSistemiMobil._Ortak;
 
 namespace OtogarSistemiMobil._PolisKayit
 {

@@ -1,5 +1,3 @@
-using CurrentPlugin.Models;
-using OtogarSistemiMobil._Ortak;
 using System;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Essentials;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using OtogarSistemiMobil.Sınıflar;
 namespace OtogarSistemiMobil._PolisKontrol
 {
     public class PolisKontrol_SeferBilgileri : ContentPage

@@ -1,0 +1,302 @@
+// Stand-in for the phone: starts the real App on the stand-in platform, shows its pages as text,
+// and turns typed commands into touches and device changes. Also the platform half of the app's
+// dependency services (loading overlay, store page).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using OtogarSistemiMobil;
+using Plugin.SimpleAudioPlayer;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+[assembly: Dependency(typeof(Telefon.LoadingYap))]
+[assembly: Dependency(typeof(Telefon.CihazBilgileri))]
+
+namespace Telefon
+{
+    public class LoadingYap : DS_LoadingYap
+    {
+        public static bool Acik;
+        public static string Mesaj = "";
+
+        public void LoadingAc(string Mesaj = "") { Acik = true; LoadingYap.Mesaj = Mesaj ?? ""; }
+        public void LoadingKapat() { Acik = false; Mesaj = ""; }
+    }
+
+    public class CihazBilgileri : DS_CihazBilgileri
+    {
+        /// <summary>The store page was asked for: said on screen; nothing is bought or installed.</summary>
+        public void OpenStore()
+        {
+            Cihaz.Olay("Mağaza sayfası açıldı: " + App.UygulamaMagazasiLinki);
+        }
+    }
+
+    public class Cihaz
+    {
+        static AnaIsParcacigi ana;
+        static readonly List<AlertArguments> uyarilar = new List<AlertArguments>();
+        static readonly List<string> olaylar = new List<string>();
+        static List<Page> gorunenler = new List<Page>();
+
+        public static AnaIsParcacigi Ana => ana;
+
+        public static void Olay(string metin)
+        {
+            lock (olaylar) olaylar.Add(metin);
+        }
+
+        /// <summary>Sets up the platform once a process, as Forms.Init does on a phone.</summary>
+        static void Hazirla()
+        {
+            if (ana != null) return;
+            ana = new AnaIsParcacigi();
+            ana.IsBitti = GorunurleriGuncelle;
+            ana.Calistir(() =>
+            {
+                Device.PlatformServices = new PlatformServisleri(ana);
+                Device.Info = new EkranBilgisi();
+                DependencyService.Register<ISystemResourcesProvider, SistemKaynaklari>();
+                MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Cihaz), Page.AlertSignalName, (s, a) => uyarilar.Add(a));
+                Hoparlor.Calindi += () => Olay("Ses çalındı: " + SesAdi(Hoparlor.SonCalinan));
+                AppInfo.AyarlarAcildi += () => Olay("Ayarlar ekranı açıldı");
+            });
+        }
+
+        static string SesAdi(byte[] ses)
+        {
+            foreach (string ad in new[] { "success.mp3", "fail.mp3" })
+            {
+                using var s = YF.GetStreamFromFile(ad);
+                using var ms = new MemoryStream();
+                s?.CopyTo(ms);
+                if (ms.ToArray().SequenceEqual(ses)) return ad;
+            }
+            return ses.Length + " bayt";
+        }
+
+        /// <summary>Starts the app (new App()) and returns the first screen once it has settled.</summary>
+        public static string Baslat()
+        {
+            Hazirla();
+            ana.Calistir(() =>
+            {
+                uyarilar.Clear();
+                while (PopupNavigation.Instance.PopupStack.Count > 0) PopupNavigation.Instance.PopAsync();
+                LoadingYap.Acik = false;
+                gorunenler = new List<Page>();
+                Application.Current = null;
+                new App();
+            });
+            return Bekle();
+        }
+
+        static string Bekle()
+        {
+            ana.Dinlen();
+            string ekran = null;
+            ana.Calistir(() => ekran = EkranMetni());
+            return ekran;
+        }
+
+        /// <summary>Pages come and go as on a phone: the visible ones appear, the hidden ones disappear.</summary>
+        static void GorunurleriGuncelle()
+        {
+            var yeni = new List<Page>();
+            Page p = Application.Current?.MainPage;
+            while (p != null)
+            {
+                yeni.Add(p);
+                p = (p as IPageContainer<Page>)?.CurrentPage;
+            }
+            foreach (Page eski in gorunenler.AsEnumerable().Reverse().Where(x => !yeni.Contains(x)).ToList())
+                eski.SendDisappearing();
+            gorunenler = yeni;
+            foreach (Page g in yeni)
+            {
+                g.IsPlatformEnabled = true;
+                g.SendAppearing();
+            }
+        }
+
+        static List<Page> Zincir() => gorunenler.ToList();
+
+        static EkranDurumu Durum()
+        {
+            var d = new EkranDurumu();
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+                Ekran.Ciz(PopupNavigation.Instance.PopupStack.Last(), d);
+            else if (gorunenler.Count > 0)
+                Ekran.Ciz(gorunenler.Last(), d);
+            return d;
+        }
+
+        static string EkranMetni()
+        {
+            var s = new List<string>();
+            lock (olaylar) { s.AddRange(olaylar.Select(x => "* " + x)); olaylar.Clear(); }
+            if (uyarilar.Count > 0)
+            {
+                var a = uyarilar[0];
+                s.Add("### Uyarı" + (string.IsNullOrEmpty(a.Title) ? "" : " (" + a.Title + ")") + ": " + a.Message + " " + (a.Accept != null ? "[" + a.Accept + "] " : "") + "[" + a.Cancel + "]");
+            }
+            if (LoadingYap.Acik)
+                s.Add("### Yükleniyor: " + LoadingYap.Mesaj);
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+            {
+                s.Add("### Açılır pencere:");
+                s.AddRange(Durum().Satirlar.Select(x => "  " + x));
+            }
+
+            var zincir = Zincir();
+            s.Add("=== " + string.Join(" > ", zincir.Select(x => x.Title).Where(x => !string.IsNullOrEmpty(x)).Distinct()) + " ===");
+            var sekmeli = zincir.OfType<TabbedPage>().LastOrDefault();
+            if (sekmeli != null)
+                s.Add("Sekmeler: " + string.Join(" | ", sekmeli.Children.Select(x => x == sekmeli.CurrentPage ? "[" + x.Title + "]" : x.Title)));
+            if (zincir.Count > 0)
+            {
+                var d = new EkranDurumu();
+                Ekran.Ciz(zincir.Last(), d);
+                s.AddRange(d.Satirlar);
+            }
+            return string.Join(Environment.NewLine, s);
+        }
+
+        /// <summary>Applies one command line (see README) and returns the screen once it has settled.</summary>
+        public static string Komut(string satir)
+        {
+            string hata = null;
+            ana.Calistir(() => hata = Uygula(satir.Trim()));
+            string ekran = Bekle();
+            return hata == null ? ekran : "! " + hata + Environment.NewLine + ekran;
+        }
+
+        static string Uygula(string satir)
+        {
+            string[] p = satir.Split(' ', 2);
+            string komut = p[0], arg = p.Length > 1 ? p[1] : "";
+            string[] na = arg.Split(' ', 2);
+            int.TryParse(na[0], out int n);
+            string deger = na.Length > 1 ? na[1] : "";
+
+            switch (komut)
+            {
+                case "": return null;
+                case "yaz":
+                    var alanlar = Durum().Alanlar;
+                    if (n < 1 || n > alanlar.Count) return "Böyle bir metin alanı yok: " + na[0];
+                    alanlar[n - 1].Text = deger;
+                    return null;
+                case "bas": return Bas(arg);
+                case "sec":
+                    var d = Durum();
+                    if (d.Gridler.Count > 0)
+                    {
+                        var kayitlar = (d.Gridler[0].ItemsSource as System.Collections.IEnumerable)?.Cast<object>().ToList();
+                        if (kayitlar == null || n < 1 || n > kayitlar.Count) return "Böyle bir satır yok: " + arg;
+                        d.Gridler[0].SatiraDokun(kayitlar[n - 1]);
+                        return null;
+                    }
+                    var satirlar = d.Dokunulanlar.Where(x => d.ListeGorunumleri.Count > 0).ToList();
+                    if (d.ListeGorunumleri.Count == 0) return "Ekranda liste yok";
+                    var lv = d.ListeGorunumleri[0];
+                    var ogeler = (lv.ItemsSource as System.Collections.IEnumerable)?.Cast<object>().ToList();
+                    if (ogeler == null || n < 1 || n > ogeler.Count) return "Böyle bir satır yok: " + arg;
+                    lv.NotifyRowTapped(n - 1, null);
+                    return null;
+                case "tarih":
+                    var tarihler = Durum().Tarihler;
+                    if (n < 1 || n > tarihler.Count) return "Böyle bir tarih seçici yok: " + na[0];
+                    if (!DateTime.TryParseExact(deger, "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime t)) return "Tarih gg.aa.yyyy olmalı";
+                    tarihler[n - 1].Date = t;
+                    return null;
+                case "liste":
+                    var listeler = Durum().Listeler;
+                    if (n < 1 || n > listeler.Count) return "Böyle bir liste yok: " + na[0];
+                    var liste = listeler[n - 1];
+                    var secenekler = (liste.ItemsSource?.Cast<object>() ?? liste.Items).Select(Convert.ToString).ToList();
+                    int i = secenekler.IndexOf(deger);
+                    if (i < 0) return "Listede yok: " + deger + " (" + string.Join(", ", secenekler) + ")";
+                    liste.SelectedIndex = i;
+                    return null;
+                case "anahtar":
+                    var anahtarlar = Durum().Anahtarlar;
+                    if (n < 1 || n > anahtarlar.Count) return "Böyle bir anahtar yok: " + na[0];
+                    anahtarlar[n - 1].IsToggled = !anahtarlar[n - 1].IsToggled;
+                    return null;
+                case "okut":
+                    var kamera = Durum().Kameralar.FirstOrDefault(x => x.IsScanning && x.IsAnalyzing);
+                    if (kamera == null) return "Ekranda tarayan kamera yok";
+                    kamera.KodGor(arg);
+                    return null;
+                case "yenile":
+                    var grid = Durum().Gridler.FirstOrDefault();
+                    if (grid == null) return "Ekranda tablo yok";
+                    grid.Yenile();
+                    return null;
+                case "geri": return Geri();
+                case "ag":
+                    Connectivity.Degistir(arg == "acik" ? NetworkAccess.Internet : NetworkAccess.None);
+                    return null;
+                case "izin":
+                    if (!arg.StartsWith("kamera ")) return "izin kamera ver|reddet";
+                    Permissions.Ayarla<Permissions.Camera>(arg.EndsWith("ver") ? PermissionStatus.Granted : PermissionStatus.Denied);
+                    return null;
+                default:
+                    return "Bilinmeyen komut: " + komut;
+            }
+        }
+
+        static string Bas(string metin)
+        {
+            if (uyarilar.Count > 0)
+            {
+                var a = uyarilar[0];
+                if (metin != a.Accept && metin != a.Cancel) return "Önce uyarıyı yanıtlayın";
+                uyarilar.RemoveAt(0);
+                a.SetResult(metin == a.Accept);
+                return null;
+            }
+
+            var d = Durum();
+            var hedef = d.Dokunulanlar.FirstOrDefault(x => x.Metin == metin)
+                ?? d.Dokunulanlar.FirstOrDefault(x => x.Metin.Contains(metin, StringComparison.OrdinalIgnoreCase));
+            if (hedef != null)
+            {
+                hedef.Dokun();
+                return null;
+            }
+
+            var sekmeli = PopupNavigation.Instance.PopupStack.Count == 0 ? Zincir().OfType<TabbedPage>().LastOrDefault() : null;
+            var sekme = sekmeli?.Children.FirstOrDefault(x => x.Title == metin);
+            if (sekme != null)
+            {
+                sekmeli.CurrentPage = sekme;
+                return null;
+            }
+            return "Ekranda yok: " + metin;
+        }
+
+        static string Geri()
+        {
+            if (uyarilar.Count > 0) return null;
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+            {
+                PopupNavigation.Instance.PopAsync();
+                return null;
+            }
+            var nav = Zincir().OfType<NavigationPage>().LastOrDefault();
+            if (nav != null && nav.Navigation.NavigationStack.Count > 1)
+            {
+                nav.PopAsync();
+                return null;
+            }
+            return "Geri gidilecek sayfa yok";
+        }
+    }
+}
