@@ -159,8 +159,7 @@ namespace OtogarSistemiMobil
             mo_SonucBool Sonuc = WebServis.Set_ProfilGuncelle(Adi, Soyadi, EPosta);
             if (Sonuc.Sonuc)
             {
-                // The loading screen is closed only on this success branch. On failure, Kapat is
-                // never called here.
+                // The loading screen is closed on both branches, before the message is shown.
                 LoadingEkrani.Kapat();
                 await DisplayAlert("", Sonuc.BasariliMesaji, "Tamam");
                 // The app-wide values are updated only after the server reports success, and the
@@ -176,6 +175,7 @@ namespace OtogarSistemiMobil
             {
                 // On failure the page stays open with the user's input intact, so they can try
                 // again.
+                LoadingEkrani.Kapat();
                 await DisplayAlert("", Sonuc.HataMesaji, "Tamam");
             }
         }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using OtogarSistemiMobil;
 using Plugin.SimpleAudioPlayer;
 using Rg.Plugins.Popup.Pages;
@@ -33,7 +34,7 @@ namespace Telefon
         /// <summary>The store page was asked for: said on screen; nothing is bought or installed.</summary>
         public void OpenStore()
         {
-            Cihaz.Olay("Mağaza sayfası açıldı: " + App.UygulamaMagazasiLinki);
+            Cihaz.Olay("Mağaza sayfası açıldı");
         }
     }
 
@@ -80,12 +81,24 @@ namespace Telefon
             return ses.Length + " bayt";
         }
 
-        /// <summary>Starts the app (new App()) and returns the first screen once it has settled.</summary>
-        public static string Baslat()
+        /// <summary>Starts the app (new App()) as a new process would, and returns the first screen
+        /// once it has settled.</summary>
+        public static string Baslat(bool agAcik = true)
         {
             Hazirla();
             ana.Calistir(() =>
             {
+                // A new process: the app's static state starts anew, and the old app's handlers are gone.
+                foreach (Type t in typeof(App).Assembly.GetTypes().Where(x => !x.ContainsGenericParameters))
+                {
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(x => !x.IsLiteral && !x.IsInitOnly))
+                        f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                    // Reflection will not run a type initializer twice; its code is called directly.
+                    if (t.TypeInitializer != null)
+                        unsafe { ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())(); }
+                }
+                typeof(Connectivity).GetField(nameof(Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+                Connectivity.Degistir(agAcik ? NetworkAccess.Internet : NetworkAccess.None);
                 uyarilar.Clear();
                 while (PopupNavigation.Instance.PopupStack.Count > 0) PopupNavigation.Instance.PopAsync();
                 LoadingYap.Acik = false;

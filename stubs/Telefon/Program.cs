@@ -8,11 +8,7 @@ namespace Telefon
         static void Main(string[] args)
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            foreach (string a in args)
-                if (a == "--ag-kapali")
-                    Xamarin.Essentials.Connectivity.Degistir(Xamarin.Essentials.NetworkAccess.None);
-
-            Console.WriteLine(Cihaz.Baslat());
+            Console.WriteLine(Cihaz.Baslat(agAcik: Array.IndexOf(args, "--ag-kapali") < 0));
             string satir;
             while ((satir = Console.ReadLine()) != null && satir.Trim() != "cikis")
             {

@@ -1,3 +1,4 @@
+using Xamarin.Essentials;
 using Xunit;
 
 namespace OtogarSistemiMobil.Tests
@@ -10,6 +11,19 @@ namespace OtogarSistemiMobil.Tests
             Baslat(agAcik: false);
             Assert.Contains("[Buton: Giriş Yap]", Ekran);
             Assert.Contains("Beni Hatırla", Ekran);
+        }
+
+        [Fact]
+        public void BaglantisizAcilis_BaglantiGelinceAyarlarlaGirisSayfasinaDevamEder()
+        {
+            SunucuBaslat();
+            Baslat(agAcik: false);
+            Assert.Equal("", App.Ayar_OA_Yardim);
+            K("ag acik");
+            Assert.Contains("[Buton: Giriş Yap]", Ekran);
+            Assert.EndsWith("/yardim", App.Ayar_OA_Yardim);
+            K("yaz 1 5550000003", "yaz 2 1234", "bas Giriş Yap");
+            Assert.Contains("[Buton: ÇIKIŞ DENETİMİ YAPILMAYANLAR]", Ekran);
         }
 
         [Fact]
@@ -31,6 +45,41 @@ namespace OtogarSistemiMobil.Tests
             Baslat(agAcik: false);
             K("yaz 1 5551112233", "yaz 2 1234", "bas Giriş Yap");
             Assert.Contains("Uygulama için internet bağlantısı gereklidir!", Ekran);
+        }
+
+        [Theory]
+        [InlineData("5550000001", "BUGÜN OKUTTUĞUM QR KODLAR", "Ayşe Yılmaz")]
+        [InlineData("5550000002", "ÇIKIŞ İZNİ BEKLEYENLER", "Mehmet Demir")]
+        [InlineData("5550000003", "ÇIKIŞ DENETİMİ YAPILMAYANLAR", "Ali Kaya")]
+        [InlineData("5550000004", "YILLIK GELİR RAPORU", "Zeynep Çelik")]
+        public void Giris_RolunAnaSayfasiniVeProfiliAcar(string telefonNo, string anaSayfaButonu, string adSoyad)
+        {
+            GirisYap(telefonNo);
+            Assert.Contains("Sekmeler: [Ana Sayfa] | Profilim", Ekran);
+            Assert.Contains(anaSayfaButonu, Ekran);
+            K("bas Profilim");
+            Assert.Contains(adSoyad, Ekran);
+            Assert.Contains(telefonNo, Ekran);
+            Assert.Equal("1234", Preferences.Get("Sifre", ""));
+        }
+
+        [Fact]
+        public void YanlisSifre_SunucununMesajiylaReddedilir()
+        {
+            GirisYap("5550000001", "9999");
+            Assert.Contains("Telefon numarası veya şifre hatalı!", Ekran);
+            Assert.Contains("[Buton: Giriş Yap]", Ekran);
+        }
+
+        [Fact]
+        public void BeniHatirlaKapali_SifreSaklanmaz()
+        {
+            SunucuBaslat();
+            Baslat();
+            K("yaz 1 5550000002", "yaz 2 1234", "anahtar 1", "bas Giriş Yap");
+            Assert.Contains("Sekmeler: [Ana Sayfa] | Profilim", Ekran);
+            Assert.Equal("5550000002", Preferences.Get("TelefonNo", ""));
+            Assert.Equal("", Preferences.Get("Sifre", ""));
         }
     }
 }
