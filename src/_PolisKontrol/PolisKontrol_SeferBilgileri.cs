@@ -190,8 +190,8 @@ namespace OtogarSistemiMobil._PolisKontrol
 
                 Label lblSofor2TCKN = new Label { Text = ": " + _Veri.Sofor2TCKN, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
                 Label lblSofor2AdiSoyadi = new Label { Text = ": " + _Veri.Sofor2AdiSoyadi, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
-                Label lblSofor2SurucuBelgesiNo = new Label { Text = ": " + _Veri.Sofor1SurucuBelgesiNo, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
-                Label lblSofor2SurucuBelgesiVerildigiYer = new Label { Text = ": " + _Veri.Sofor1SurucuBelgesiVerildigiYer, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
+                Label lblSofor2SurucuBelgesiNo = new Label { Text = ": " + _Veri.Sofor2SurucuBelgesiNo, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
+                Label lblSofor2SurucuBelgesiVerildigiYer = new Label { Text = ": " + _Veri.Sofor2SurucuBelgesiVerildigiYer, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
 
                 Grid gridSofor2 = new Grid
                 {
@@ -255,8 +255,8 @@ namespace OtogarSistemiMobil._PolisKontrol
 
                 Label lblSofor3TCKN = new Label { Text = ": " + _Veri.Sofor3TCKN, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
                 Label lblSofor3AdiSoyadi = new Label { Text = ": " + _Veri.Sofor3AdiSoyadi, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
-                Label lblSofor3SurucuBelgesiNo = new Label { Text = ": " + _Veri.Sofor1SurucuBelgesiNo, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
-                Label lblSofor3SurucuBelgesiVerildigiYer = new Label { Text = ": " + _Veri.Sofor1SurucuBelgesiVerildigiYer, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
+                Label lblSofor3SurucuBelgesiNo = new Label { Text = ": " + _Veri.Sofor3SurucuBelgesiNo, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
+                Label lblSofor3SurucuBelgesiVerildigiYer = new Label { Text = ": " + _Veri.Sofor3SurucuBelgesiVerildigiYer, FontSize = FontSizelar.Buyuk14, VerticalOptions = LayoutOptions.Start, VerticalTextAlignment = TextAlignment.Start };
 
                 Grid gridSofor3 = new Grid
                 {

@@ -56,8 +56,10 @@ namespace Telefon
         static void Hazirla()
         {
             if (ana != null) return;
+            // The phone's language and region: Turkish.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("tr-TR");
             ana = new AnaIsParcacigi();
-            ana.IsBitti = GorunurleriGuncelle;
+            ana.IsBitti = () => GorunurleriGuncelle();
             ana.Calistir(() =>
             {
                 Device.PlatformServices = new PlatformServisleri(ana);
@@ -111,14 +113,22 @@ namespace Telefon
 
         static string Bekle()
         {
-            ana.Dinlen();
+            // Settled: nothing queued, no page came or went since the last pass, and no loading
+            // overlay or spinner on screen (for at most ten seconds).
+            bool bekle = true;
+            var sure = System.Diagnostics.Stopwatch.StartNew();
+            while (bekle)
+            {
+                ana.Dinlen();
+                ana.Calistir(() => bekle = GorunurleriGuncelle() || (sure.ElapsedMilliseconds < 10000 && (LoadingYap.Acik || Durum().Donuyor)));
+            }
             string ekran = null;
             ana.Calistir(() => ekran = EkranMetni());
             return ekran;
         }
 
         /// <summary>Pages come and go as on a phone: the visible ones appear, the hidden ones disappear.</summary>
-        static void GorunurleriGuncelle()
+        static bool GorunurleriGuncelle()
         {
             var yeni = new List<Page>();
             Page p = Application.Current?.MainPage;
@@ -127,6 +137,7 @@ namespace Telefon
                 yeni.Add(p);
                 p = (p as IPageContainer<Page>)?.CurrentPage;
             }
+            bool degisti = !yeni.SequenceEqual(gorunenler);
             foreach (Page eski in gorunenler.AsEnumerable().Reverse().Where(x => !yeni.Contains(x)).ToList())
                 eski.SendDisappearing();
             gorunenler = yeni;
@@ -135,6 +146,7 @@ namespace Telefon
                 g.IsPlatformEnabled = true;
                 g.SendAppearing();
             }
+            return degisti;
         }
 
         static List<Page> Zincir() => gorunenler.ToList();
@@ -162,7 +174,7 @@ namespace Telefon
                 s.Add("### Yükleniyor: " + LoadingYap.Mesaj);
             if (PopupNavigation.Instance.PopupStack.Count > 0)
             {
-                s.Add("### Açılır pencere:");
+                s.Add("### Açılır pencere (" + PopupNavigation.Instance.PopupStack.Last().GetType().Name + "):");
                 s.AddRange(Durum().Satirlar.Select(x => "  " + x));
             }
 

@@ -32,6 +32,7 @@ namespace Telefon
         public List<SfDataGrid> Gridler = new List<SfDataGrid>();
         public List<ListView> ListeGorunumleri = new List<ListView>();
         public List<ZXingScannerView> Kameralar = new List<ZXingScannerView>();
+        public bool Donuyor;
 
         public override string ToString() => string.Join(Environment.NewLine, Satirlar);
     }
@@ -99,6 +100,7 @@ namespace Telefon
                     return;
                 case ActivityIndicator ai:
                     if (ai.IsRunning) d.Satirlar.Add("(...)");
+                    d.Donuyor |= ai.IsRunning;
                     return;
             }
 
@@ -126,6 +128,7 @@ namespace Telefon
             d.Gridler.AddRange(alt.Gridler);
             d.ListeGorunumleri.AddRange(alt.ListeGorunumleri);
             d.Kameralar.AddRange(alt.Kameralar);
+            d.Donuyor |= alt.Donuyor;
         }
 
         static void Cocuklar(Element e, EkranDurumu d)
