@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using OtogarSistemiMobil;
 using Plugin.SimpleAudioPlayer;
 using Rg.Plugins.Popup.Pages;
@@ -56,6 +57,8 @@ namespace Telefon
         static void Hazirla()
         {
             if (ana != null) return;
+            // A phone's thread pool is not two threads wide; the app's blocking service calls need room.
+            ThreadPool.SetMinThreads(Math.Max(16, Environment.ProcessorCount), Math.Max(16, Environment.ProcessorCount));
             // The phone's language and region: Turkish.
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("tr-TR");
             ana = new AnaIsParcacigi();

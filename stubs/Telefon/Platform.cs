@@ -59,7 +59,7 @@ namespace Telefon
 
         /// <summary>Waits until the queue has been empty and idle for the quiet time, so a pending
         /// Task.Delay of the app (at most 300 ms) has come back first.</summary>
-        public void Dinlen(int sessizMs = 450, int enCokMs = 30000)
+        public void Dinlen(int sessizMs = 500, int enCokMs = 30000)
         {
             long bas = Environment.TickCount64;
             while (Environment.TickCount64 - bas < enCokMs)
