@@ -42,7 +42,15 @@ namespace Telefon
     public class Cihaz
     {
         static AnaIsParcacigi ana;
-        static readonly List<AlertArguments> uyarilar = new List<AlertArguments>();
+        /// <summary>An open alert or action sheet: its text, its buttons, and what a tap on one answers.</summary>
+        class Soru
+        {
+            public string Metin;
+            public List<string> Butonlar;
+            public Action<string> Yanitla;
+        }
+
+        static readonly List<Soru> uyarilar = new List<Soru>();
         static readonly List<string> olaylar = new List<string>();
         static List<Page> gorunenler = new List<Page>();
 
@@ -68,7 +76,18 @@ namespace Telefon
                 Device.PlatformServices = new PlatformServisleri(ana);
                 Device.Info = new EkranBilgisi();
                 DependencyService.Register<ISystemResourcesProvider, SistemKaynaklari>();
-                MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Cihaz), Page.AlertSignalName, (s, a) => uyarilar.Add(a));
+                MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Cihaz), Page.AlertSignalName, (s, a) => uyarilar.Add(new Soru
+                {
+                    Metin = "Uyarı" + (string.IsNullOrEmpty(a.Title) ? "" : " (" + a.Title + ")") + ": " + a.Message,
+                    Butonlar = new[] { a.Accept, a.Cancel }.Where(x => x != null).ToList(),
+                    Yanitla = b => a.SetResult(b == a.Accept),
+                }));
+                MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(Cihaz), Page.ActionSheetSignalName, (s, a) => uyarilar.Add(new Soru
+                {
+                    Metin = "Seçim: " + a.Title,
+                    Butonlar = (a.Buttons ?? new string[0]).Concat(new[] { a.Destruction, a.Cancel }).Where(x => x != null).ToList(),
+                    Yanitla = b => a.SetResult(b),
+                }));
                 Hoparlor.Calindi += () => Olay("Ses çalındı: " + SesAdi(Hoparlor.SonCalinan));
                 AppInfo.AyarlarAcildi += () => Olay("Ayarlar ekranı açıldı");
             });
@@ -170,8 +189,7 @@ namespace Telefon
             lock (olaylar) { s.AddRange(olaylar.Select(x => "* " + x)); olaylar.Clear(); }
             if (uyarilar.Count > 0)
             {
-                var a = uyarilar[0];
-                s.Add("### Uyarı" + (string.IsNullOrEmpty(a.Title) ? "" : " (" + a.Title + ")") + ": " + a.Message + " " + (a.Accept != null ? "[" + a.Accept + "] " : "") + "[" + a.Cancel + "]");
+                s.Add("### " + uyarilar[0].Metin + " " + string.Concat(uyarilar[0].Butonlar.Select(x => "[" + x + "]")));
             }
             if (LoadingYap.Acik)
                 s.Add("### Yükleniyor: " + LoadingYap.Mesaj);
@@ -285,9 +303,9 @@ namespace Telefon
             if (uyarilar.Count > 0)
             {
                 var a = uyarilar[0];
-                if (metin != a.Accept && metin != a.Cancel) return "Önce uyarıyı yanıtlayın";
+                if (!a.Butonlar.Contains(metin)) return "Önce uyarıyı yanıtlayın";
                 uyarilar.RemoveAt(0);
-                a.SetResult(metin == a.Accept);
+                a.Yanitla(metin);
                 return null;
             }
 
