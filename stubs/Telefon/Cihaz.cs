@@ -171,8 +171,6 @@ namespace Telefon
             return degisti;
         }
 
-        static List<Page> Zincir() => gorunenler.ToList();
-
         static EkranDurumu Durum()
         {
             var d = new EkranDurumu();
@@ -199,7 +197,7 @@ namespace Telefon
                 s.AddRange(Durum().Satirlar.Select(x => "  " + x));
             }
 
-            var zincir = Zincir();
+            var zincir = gorunenler;
             s.Add("=== " + string.Join(" > ", zincir.Select(x => x.Title).Where(x => !string.IsNullOrEmpty(x)).Distinct()) + " ===");
             var sekmeli = zincir.OfType<TabbedPage>().LastOrDefault();
             if (sekmeli != null)
@@ -248,7 +246,6 @@ namespace Telefon
                         d.Gridler[0].SatiraDokun(kayitlar[n - 1]);
                         return null;
                     }
-                    var satirlar = d.Dokunulanlar.Where(x => d.ListeGorunumleri.Count > 0).ToList();
                     if (d.ListeGorunumleri.Count == 0) return "Ekranda liste yok";
                     var lv = d.ListeGorunumleri[0];
                     var ogeler = (lv.ItemsSource as System.Collections.IEnumerable)?.Cast<object>().ToList();
@@ -318,7 +315,7 @@ namespace Telefon
                 return null;
             }
 
-            var sekmeli = PopupNavigation.Instance.PopupStack.Count == 0 ? Zincir().OfType<TabbedPage>().LastOrDefault() : null;
+            var sekmeli = PopupNavigation.Instance.PopupStack.Count == 0 ? gorunenler.OfType<TabbedPage>().LastOrDefault() : null;
             var sekme = sekmeli?.Children.FirstOrDefault(x => x.Title == metin);
             if (sekme != null)
             {
@@ -336,7 +333,7 @@ namespace Telefon
                 PopupNavigation.Instance.PopAsync();
                 return null;
             }
-            var nav = Zincir().OfType<NavigationPage>().LastOrDefault();
+            var nav = gorunenler.OfType<NavigationPage>().LastOrDefault();
             if (nav != null && nav.Navigation.NavigationStack.Count > 1)
             {
                 nav.PopAsync();

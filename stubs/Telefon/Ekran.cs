@@ -106,29 +106,14 @@ namespace Telefon
 
             if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
             {
-                var alt = new EkranDurumu();
-                Cocuklar(e, alt);
-                string metin = string.Join(" ", alt.Satirlar);
-                Birlestir(alt, d);
-                DokunmaEkle(v, metin, d);
+                // A tappable element is named by the lines it draws.
+                int ilk = d.Satirlar.Count;
+                Cocuklar(e, d);
+                DokunmaEkle(v, string.Join(" ", d.Satirlar.Skip(ilk)), d);
                 return;
             }
 
             Cocuklar(e, d);
-        }
-
-        static void Birlestir(EkranDurumu alt, EkranDurumu d)
-        {
-            d.Satirlar.AddRange(alt.Satirlar);
-            d.Alanlar.AddRange(alt.Alanlar);
-            d.Anahtarlar.AddRange(alt.Anahtarlar);
-            d.Listeler.AddRange(alt.Listeler);
-            d.Tarihler.AddRange(alt.Tarihler);
-            d.Dokunulanlar.AddRange(alt.Dokunulanlar);
-            d.Gridler.AddRange(alt.Gridler);
-            d.ListeGorunumleri.AddRange(alt.ListeGorunumleri);
-            d.Kameralar.AddRange(alt.Kameralar);
-            d.Donuyor |= alt.Donuyor;
         }
 
         static void Cocuklar(Element e, EkranDurumu d)
@@ -274,9 +259,21 @@ namespace Telefon
             }
         }
 
+        /// <summary>The text of the page each web view has loaded, fetched once per address.</summary>
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<WebView, Tuple<string, string>> yuklenen = new System.Runtime.CompilerServices.ConditionalWeakTable<WebView, Tuple<string, string>>();
+
         static string WebMetni(WebView w)
         {
             string adres = (w.Source as UrlWebViewSource)?.Url;
+            if (yuklenen.TryGetValue(w, out var onceki) && onceki.Item1 == adres)
+                return onceki.Item2;
+            string metin = SayfaMetni(w, adres);
+            yuklenen.AddOrUpdate(w, Tuple.Create(adres, metin));
+            return metin;
+        }
+
+        static string SayfaMetni(WebView w, string adres)
+        {
             if (w.Source is HtmlWebViewSource h) return Regex.Replace(h.Html ?? "", "<[^>]+>", " ").Trim();
             if (string.IsNullOrEmpty(adres)) return "";
             try
