@@ -1,6 +1,7 @@
 // Stand-in for the terminal web service: answers every WebServisimiz method by name at
 // POST <address>/<method>, over the seed data (veri.json) kept in memory while it runs, and serves
-// the help page. Address: OTOGAR_WEBSERVIS (default http://127.0.0.1:5080); seed: --veri <file>.
+// the help page and the photos the seed names (each the same blank placeholder image, foto.jpg).
+// Address: OTOGAR_WEBSERVIS (default http://127.0.0.1:5080); seed: --veri <file>.
 using System.Reflection;
 using System.Text.Json;
 using OtogarSistemiMobil;
@@ -12,7 +13,9 @@ adres = adres.TrimEnd('/');
 int i = Array.IndexOf(args, "--veri");
 string veriYolu = i >= 0 && i + 1 < args.Length ? args[i + 1] : Path.Combine(AppContext.BaseDirectory, "veri.json");
 
-var hizmet = new Hizmet(Veri.Yukle(veriYolu), adres);
+Veri veri = Veri.Yukle(veriYolu);
+var hizmet = new Hizmet(veri, adres);
+var fotolar = veri.Kullanicilar.Select(x => x.FotoURL).Concat(veri.Seferler.SelectMany(x => x.Soforler).Select(x => x.FotoURL)).ToHashSet();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.WebHost.UseUrls(adres);
@@ -22,6 +25,10 @@ var app = builder.Build();
 app.MapGet("/yardim", () => Results.Content(
     "<html><body><h1>Otogar Sistemi Yardım</h1><p>QR kodu okutmak için ana sayfadaki QR KOD OKUT butonuna basın ve kamerayı koda tutun.</p>" +
     "<p>Sorunlarınız için otogar bilgi işlem birimini arayın.</p></body></html>", "text/html; charset=utf-8"));
+
+app.MapGet("/{**yol}", (string yol) => fotolar.Contains("/" + yol)
+    ? Results.File(Path.Combine(AppContext.BaseDirectory, "foto.jpg"), "image/jpeg")
+    : Results.NotFound());
 
 app.MapPost("/{metot}", async (string metot, HttpContext ctx) =>
 {

@@ -63,7 +63,7 @@ namespace Telefon
                     string yazi = iv.Text ?? "";
                     if (iv is Entry en && en.IsPassword) yazi = new string('*', yazi.Length);
                     string ipucu = iv is Entry e2 ? e2.Placeholder : iv is SearchBar sb ? sb.Placeholder : null;
-                    d.Satirlar.Add($"[{d.Alanlar.Count}: {yazi}]" + (string.IsNullOrEmpty(ipucu) ? "" : " (" + ipucu + ")") + (iv.IsReadOnly ? " (salt okunur)" : ""));
+                    d.Satirlar.Add($"[{d.Alanlar.Count}: {yazi}]" + (string.IsNullOrEmpty(ipucu) ? "" : " (" + ipucu + ")") + (iv.IsReadOnly || !iv.IsEnabled ? " (salt okunur)" : ""));
                     return;
                 case Switch s:
                     d.Anahtarlar.Add(s);
@@ -91,7 +91,8 @@ namespace Telefon
                     return;
                 case ZXingScannerView z:
                     d.Kameralar.Add(z);
-                    d.Satirlar.Add(z.IsScanning && z.IsAnalyzing ? "[Kamera: QR kod bekleniyor]" : "[Kamera: kapalı]");
+                    d.Satirlar.Add("[Kamera: " + (z.IsScanning && z.IsAnalyzing ? "QR kod bekleniyor" : "kapalı") + ", fener " + (z.IsTorchOn ? "açık" : "kapalı")
+                        + (z.Options.UseFrontCameraIfAvailable == true ? ", ön kamera]" : ", arka kamera]"));
                     return;
                 case Image img:
                     string kaynak = KaynakMetni(img.Source);

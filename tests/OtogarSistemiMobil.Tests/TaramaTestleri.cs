@@ -10,7 +10,7 @@ namespace OtogarSistemiMobil.Tests
         {
             GirisYap("5550000001");
             K("bas QR KOD OKUT");
-            Assert.Contains("[Kamera: QR kod bekleniyor]", Ekran);
+            Assert.Contains("[Kamera: QR kod bekleniyor, fener kapalı, arka kamera]", Ekran);
             K("okut SEFER-0002");
             Assert.Contains("### Açılır pencere (Popup_Sonuc_Olumlu):", Ekran);
             Assert.Contains("06 MT 202 plakalı aracın denetim tutanağı kaydedildi.", Ekran);
