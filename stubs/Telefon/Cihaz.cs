@@ -234,7 +234,7 @@ namespace Telefon
                 case "yaz":
                     var alanlar = Durum().Alanlar;
                     if (n < 1 || n > alanlar.Count) return "Böyle bir metin alanı yok: " + na[0];
-                    if (alanlar[n - 1].IsReadOnly || !alanlar[n - 1].IsEnabled) return "Bu alan salt okunur: " + na[0];
+                    if (Ekran.SaltOkunur(alanlar[n - 1])) return "Bu alan salt okunur: " + na[0];
                     alanlar[n - 1].Text = deger;
                     return null;
                 case "bas": return Bas(arg);

@@ -41,6 +41,9 @@ namespace Telefon
     {
         static readonly HttpClient web = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
+        /// <summary>A field nobody can type into: read-only or disabled.</summary>
+        public static bool SaltOkunur(InputView iv) => iv.IsReadOnly || !iv.IsEnabled;
+
         /// <summary>Icon-font glyphs (private use area) are not text a reader can see.</summary>
         public static string Temiz(string s) => s == null ? "" : Regex.Replace(s, "[\uE000-\uF8FF]", "").Replace("\n", " ").Trim();
 
@@ -63,7 +66,7 @@ namespace Telefon
                     string yazi = iv.Text ?? "";
                     if (iv is Entry en && en.IsPassword) yazi = new string('*', yazi.Length);
                     string ipucu = iv is Entry e2 ? e2.Placeholder : iv is SearchBar sb ? sb.Placeholder : null;
-                    d.Satirlar.Add($"[{d.Alanlar.Count}: {yazi}]" + (string.IsNullOrEmpty(ipucu) ? "" : " (" + ipucu + ")") + (iv.IsReadOnly || !iv.IsEnabled ? " (salt okunur)" : ""));
+                    d.Satirlar.Add($"[{d.Alanlar.Count}: {yazi}]" + (string.IsNullOrEmpty(ipucu) ? "" : " (" + ipucu + ")") + (SaltOkunur(iv) ? " (salt okunur)" : ""));
                     return;
                 case Switch s:
                     d.Anahtarlar.Add(s);
