@@ -110,7 +110,10 @@ namespace OtogarSistemiMobil
                         }
 
                         string YaziliTelefonNo = Xamarin.Essentials.Preferences.Get("TelefonNo", "");
-                        string YaziliSifre = Xamarin.Essentials.Preferences.Get("Sifre", "");
+                        // The password is kept in secure storage; one left in plain preferences by an
+                        // older version is read once and removed from there.
+                        string YaziliSifre = Xamarin.Essentials.SecureStorage.GetAsync("Sifre").Result ?? Xamarin.Essentials.Preferences.Get("Sifre", "");
+                        Xamarin.Essentials.Preferences.Remove("Sifre");
                         UygulamaMagazasiLinki = YF.OnPlatformumuz("https://itunes.apple.com/tr/app/id111111?l=tr&mt=8", "https://play.google.com/store/apps/details?id=com.11111");
 
                         if (KullaniciGirisYapmisMi(YaziliTelefonNo, YaziliSifre))
@@ -305,7 +308,7 @@ namespace OtogarSistemiMobil
                     if (!string.IsNullOrEmpty(Token))
                     {
                         Xamarin.Essentials.Preferences.Set("TelefonNo", TelefonNo);
-                        Xamarin.Essentials.Preferences.Set("Sifre", Sifre);
+                        Xamarin.Essentials.SecureStorage.SetAsync("Sifre", Sifre).Wait();
                         Xamarin.Essentials.Preferences.Set("GuvenlikToken", Token);
 
                         return true;
@@ -313,7 +316,7 @@ namespace OtogarSistemiMobil
                     else //Bilgiler Yanlis Girilmis
                     {
                         Xamarin.Essentials.Preferences.Set("TelefonNo", "");
-                        Xamarin.Essentials.Preferences.Set("Sifre", "");
+                        Xamarin.Essentials.SecureStorage.Remove("Sifre");
                         Xamarin.Essentials.Preferences.Set("GuvenlikToken", "");
 
                         return false;
@@ -350,7 +353,7 @@ namespace OtogarSistemiMobil
 
             //Sıkıntı Varsa..
             Xamarin.Essentials.Preferences.Set("TelefonNo", "");
-            Xamarin.Essentials.Preferences.Set("Sifre", "");
+            Xamarin.Essentials.SecureStorage.Remove("Sifre");
             Xamarin.Essentials.Preferences.Set("GuvenlikToken", "");
             return false;
         }
@@ -358,7 +361,7 @@ namespace OtogarSistemiMobil
         public static void KullaniciBilgileri_Temizle()
         {
             Xamarin.Essentials.Preferences.Set("TelefonNo", "");
-            Xamarin.Essentials.Preferences.Set("Sifre", "");
+            Xamarin.Essentials.SecureStorage.Remove("Sifre");
             Xamarin.Essentials.Preferences.Set("GuvenlikToken", "");
 
             Global_LogId = 0;

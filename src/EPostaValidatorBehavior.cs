@@ -42,7 +42,7 @@ namespace OtogarSistemiMobil
 
         void HandleTextChanged(object sender, TextChangedEventArgs e)
         {
-            IsValid = Regex.IsMatch(e.NewTextValue, emailRegex, RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
+            IsValid = Regex.IsMatch(e.NewTextValue ?? "", emailRegex, RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
         }
 
         protected override void OnDetachingFrom(BindableObject bindable)

@@ -169,7 +169,7 @@ namespace OtogarSistemiMobil
 
                     if (BeniHatirla.IsToggled == true)
                     {
-                        Preferences.Set("Sifre", Entry_Sifre.Text);
+                        await SecureStorage.SetAsync("Sifre", Entry_Sifre.Text);
                     }
 
                     App.KullaniciBilgileri_Doldur(Entry_TelefonNo.Text);

@@ -224,7 +224,7 @@ namespace OtogarSistemiMobil
             if (servis.Sonuc == true)
             {
                 LoadingEkrani.Kapat();
-                Preferences.Set("Sifre", Entry_YeniSifre.Text);
+                await SecureStorage.SetAsync("Sifre", Entry_YeniSifre.Text);
                 await DisplayAlert("", servis.BasariliMesaji, "Tamam");
                 await Navigation.PopAsync();
                 return;

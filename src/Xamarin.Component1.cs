@@ -316,12 +316,11 @@ namespace OtogarSistemiMobil
     {
         public SutunView(string Baslik, string Veri)
         {
-            // Background and both labels share Renkler.AcikGri, so the text only stands out if
-            // that color is changed.
+            // Dark text on the light grey background.
             BackgroundColor = Renkler.AcikGri;
 
-            Label Lbl_Icerik = new Label { Text = Veri, FontSize = FontSizelar.Buyuk14, FontFamily = YF.OnPlatformumuz("AvenirNextCondensed-Bold", "sans-serif-condensed"), FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Renkler.AcikGri };
-            Label Lbl_Baslik = new Label { Text = Baslik, FontSize = FontSizelar.Orta, FontFamily = YF.OnPlatformumuz("AvenirNextCondensed-Bold", "sans-serif-condensed"), VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Renkler.AcikGri };
+            Label Lbl_Icerik = new Label { Text = Veri, FontSize = FontSizelar.Buyuk14, FontFamily = YF.OnPlatformumuz("AvenirNextCondensed-Bold", "sans-serif-condensed"), FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Renkler.KoyuGriYazi };
+            Label Lbl_Baslik = new Label { Text = Baslik, FontSize = FontSizelar.Orta, FontFamily = YF.OnPlatformumuz("AvenirNextCondensed-Bold", "sans-serif-condensed"), VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Renkler.KoyuGriYazi };
 
             StackLayout _sl = new StackLayout
             {

@@ -91,7 +91,7 @@ namespace OtogarSistemiMobil
 
         public static string BasHarfleriGetir(string Metin)
         {
-            if (string.IsNullOrEmpty(Metin))
+            if (string.IsNullOrWhiteSpace(Metin))
                 return "";
 
             // Trimming first keeps Split from yielding empty items, which Substring(0, 1) could
@@ -181,13 +181,16 @@ namespace OtogarSistemiMobil
             if (GelenYetki == Izinler.Kamera)
             {
                 YetkiVerilmisMi = await Permissions.RequestAsync<Permissions.Camera>();
+                if (YetkiVerilmisMi == PermissionStatus.Granted)
+                    YetkiVerilmisMi = await Permissions.RequestAsync<Permissions.StorageRead>();
+
+                if (YetkiVerilmisMi == PermissionStatus.Granted)
+                    YetkiVerilmisMi = await Permissions.RequestAsync<Permissions.StorageWrite>();
             }
             else if (GelenYetki == Izinler.Konum)
             {
-                // BeginInvokeOnMainThread only queues the lambda. This method goes on without
-                // waiting for the prompt, so the check below sees the status from before the
-                // request.
-                Device.BeginInvokeOnMainThread(async () =>
+                // The prompt runs on the main thread, and the check below waits for its answer.
+                await Device.InvokeOnMainThreadAsync(async () =>
                 {
                     YetkiVerilmisMi = await Permissions.RequestAsync<Permissions.LocationAlways>();
 

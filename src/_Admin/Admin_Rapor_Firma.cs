@@ -57,11 +57,13 @@ namespace OtogarSistemiMobil._Admin
 
         private void BaslTarihimiz_DateSelected(object sender, DateChangedEventArgs e)
         {
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir();
         }
 
         private void BitisTarihimiz_DateSelected(object sender, DateChangedEventArgs e)
         {
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir();
         }
 
@@ -320,8 +322,8 @@ namespace OtogarSistemiMobil._Admin
         /// </summary>
         public async Task<bool> VerileriGetir()
         {
-            // The short delay makes the method yield before the synchronous service call, so the
-            // loading view can be shown first.
+            // The short delay makes the method yield before the service call, so the loading view
+            // can be shown first.
             await Task.Delay(200);
 
             // The collection is reset before the call, so after a failure Listemiz is empty rather
@@ -330,9 +332,9 @@ namespace OtogarSistemiMobil._Admin
 
             try
             {
-                // The call is synchronous and runs on the caller's thread; both dates are sent as
-                // the pickers hold them, and their order is not checked.
-                var sonuc = WebServis.Get_Admin_Rapor_Firma(BaslTarihimiz.Date, BitisTarihimiz.Date);
+                // The call runs off the UI thread; both dates are sent as the pickers hold them, and
+                // their order is not checked.
+                var sonuc = await Task.Run(() => WebServis.Get_Admin_Rapor_Firma(BaslTarihimiz.Date, BitisTarihimiz.Date));
 
                 if (!sonuc.Sonuc)
                 {

@@ -53,11 +53,13 @@ namespace OtogarSistemiMobil._Admin
 
         private void BaslTarihimiz_DateSelected(object sender, DateChangedEventArgs e)
         {
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir();
         }
 
         private void BitisTarihimiz_DateSelected(object sender, DateChangedEventArgs e)
         {
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir();
         }
 
@@ -396,9 +398,9 @@ namespace OtogarSistemiMobil._Admin
             Listemiz = new ObservableCollection<mo_Admin_Rapor_FirmaGelir>();
             try
             {
-                // The service is called synchronously with the two picker dates as they are, with
-                // no check that the start comes before the end.
-                var sonuc = WebServis.Get_Admin_Rapor_FirmaGelir(BaslTarihimiz.Date, BitisTarihimiz.Date);
+                // The service is called off the UI thread with the two picker dates as they are,
+                // with no check that the start comes before the end.
+                var sonuc = await Task.Run(() => WebServis.Get_Admin_Rapor_FirmaGelir(BaslTarihimiz.Date, BitisTarihimiz.Date));
                 if (!sonuc.Sonuc)
                     return false;
                 foreach (var item in sonuc.Liste)

@@ -46,11 +46,13 @@ namespace OtogarSistemiMobil._Admin
 
         private void BaslTarihimiz_DateSelected(object sender, DateChangedEventArgs e)
         {
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir();
         }
 
         private void BitisTarihimiz_DateSelected(object sender, DateChangedEventArgs e)
         {
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir();
         }
 
@@ -267,17 +269,15 @@ namespace OtogarSistemiMobil._Admin
 
         public async Task<bool> VerileriGetir()
         {
-            // A short pause before the synchronous service call lets the loading view render
-            // first.
+            // A short pause before the service call lets the loading view render first.
             await Task.Delay(200);
             // Replaces the collection rather than clearing it, so a grid still bound to the old
             // list keeps showing it until the caller assigns the new one to ItemsSource.
             Listemiz = new ObservableCollection<mo_Admin_Rapor_Personel>();
             try
             {
-                // The service is called synchronously inside the async method, so the caller's
-                // thread waits for it after the delay.
-                var sonuc = WebServis.Get_Admin_Rapor_Personel(BaslTarihimiz.Date, BitisTarihimiz.Date);
+                // The service is called off the UI thread, which stays free while it answers.
+                var sonuc = await Task.Run(() => WebServis.Get_Admin_Rapor_Personel(BaslTarihimiz.Date, BitisTarihimiz.Date));
                 // A false Sonuc counts as a failure, just like an exception, and the caller shows
                 // the same error page for both.
                 if (!sonuc.Sonuc)

@@ -102,6 +102,7 @@ namespace OtogarSistemiMobil._Admin
             // SelectedItem is turned back into an int through its text, so App.Yillar items must
             // print as plain year numbers.
             int Yil = Convert.ToInt32(Picker_Yil.SelectedItem.ToString());
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir(Yil);
         }
 
@@ -207,8 +208,8 @@ namespace OtogarSistemiMobil._Admin
 
         public async Task<bool> VerileriGetir(int Yil)
         {
-            // The short delay yields before the synchronous service call, letting the loading view
-            // from the constructor render first.
+            // The short delay yields before the service call, letting the loading view from the
+            // constructor render first.
             await Task.Delay(200);
             // A fresh collection replaces the old one, so a failed or empty load never leaves the
             // previous year's points in Listemiz.
@@ -216,9 +217,9 @@ namespace OtogarSistemiMobil._Admin
 
             try
             {
-                // The call is synchronous and runs inside try, so any exception it throws becomes
-                // a false result and the error page instead of a crash.
-                mo_SonucListe<mo_Admin_Rapor_YillikDenetimSayisi> result = WebServis.Get_Admin_Rapor_YillikDenetimSayisi(Yil);
+                // The call runs off the UI thread and is awaited inside try, so any exception it
+                // throws becomes a false result and the error page instead of a crash.
+                mo_SonucListe<mo_Admin_Rapor_YillikDenetimSayisi> result = await Task.Run(() => WebServis.Get_Admin_Rapor_YillikDenetimSayisi(Yil));
                 // A false Sonuc means failure; it shows the error page, not the empty-data
                 // message.
                 if (result.Sonuc == false)

@@ -121,12 +121,13 @@ namespace OtogarSistemiMobil._Admin
             // SelectedItem is converted through its string form, so the items in App.Yillar must
             // print as plain integers such as "2023".
             int Yil = Convert.ToInt32(Picker_Yil.SelectedItem.ToString());
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir(Yil);
         }
 
         /// <summary>
-        /// async void: exceptions outside VerileriGetir's try block are not observed by any caller,
-        /// and a fast year change can start a second load while the first is still running.
+        /// async void: exceptions outside VerileriGetir's try block are not observed by any caller.
+        /// The loading view hides the year picker until the load ends.
         /// </summary>
         public async void SayfayiGetir(int Yil)
         {
@@ -214,15 +215,13 @@ namespace OtogarSistemiMobil._Admin
         }
         public async Task<bool> VerileriGetir(int Yil)
         {
-            // Short delay before the service call so the loading view can render first; the call
-            // below is synchronous and would otherwise block straight away.
+            // Short delay before the service call so the loading view can render first.
             await Task.Delay(200);
             Listemiz = new ObservableCollection<mo_Admin_Rapor_YillikGelir>();
             try
             {
-                // Synchronous web call on the caller's thread; exceptions are caught below and
-                // reported as false.
-                var Result = WebServis.Get_Admin_Rapor_YillikGelir(Yil);
+                // Web call off the UI thread; exceptions are caught below and reported as false.
+                var Result = await Task.Run(() => WebServis.Get_Admin_Rapor_YillikGelir(Yil));
                 if (!Result.Sonuc)
                 {
                     // On failure the chart keeps its previous ItemsSource while Listemiz is

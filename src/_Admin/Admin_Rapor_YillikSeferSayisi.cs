@@ -118,12 +118,13 @@ namespace OtogarSistemiMobil._Admin
             // Relies on picker items whose ToString yields an integer year; any other item makes
             // Convert.ToInt32 throw here, outside the try block.
             int Yil = Convert.ToInt32(Picker_Yil.SelectedItem.ToString());
+            Content = App.PageYukleniyor("Yükleniyor...");
             SayfayiGetir(Yil);
         }
 
         /// <summary>
-        /// Each call rebuilds the page content; overlapping calls from quick year changes can
-        /// finish out of order, and the last to finish wins.
+        /// Each call rebuilds the page content; the loading view hides the year picker until the
+        /// load ends, so one year loads at a time.
         /// </summary>
         public async void SayfayiGetir(int Yil)
         {
@@ -211,12 +212,12 @@ namespace OtogarSistemiMobil._Admin
         }
         public async Task<bool> VerileriGetir(int Yil)
         {
-            // Yields to the UI before the blocking service call so the loading view appears.
+            // Yields to the UI before the service call so the loading view appears.
             await Task.Delay(200);
             Listemiz = new ObservableCollection<mo_Admin_Rapor_YillikSeferSayisi>();
             try
             {
-                var Result = WebServis.Get_Admin_Rapor_YillikSeferSayisi(Yil);
+                var Result = await Task.Run(() => WebServis.Get_Admin_Rapor_YillikSeferSayisi(Yil));
                 // Returns before rebinding, so the chart would still hold the previous year's data
                 // if shown again.
                 if (!Result.Sonuc)

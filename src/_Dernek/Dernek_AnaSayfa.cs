@@ -62,12 +62,13 @@ namespace OtogarSistemiMobil._Dernek
 
             QRKodOkutButon.Clicked += async (sender, e) =>
             {
-                // When permission is missing the user is alerted and sent to the app settings, but
-                // there is no return, so the scan page still opens after ShowSettingsUI.
+                // When permission is missing the user is alerted and sent to the app settings, and
+                // the scan page is not opened.
                 if (!await YF.IzinVerildiMi(YF.Izinler.Kamera))
                 {
                     await DisplayAlert("", "QR Kodu okutmak için uygulamanın kameranıza erişmesine izin verin!", "Tamam");
                     Xamarin.Essentials.AppInfo.ShowSettingsUI();
+                    return;
                 }
 
                 YF.YonlendirmeYap(Navigation, new Dernek_QRKodOkut());

@@ -105,6 +105,13 @@ namespace OtogarSistemiMobil._Dernek
         /// </summary>
         public async void VerilerimiziYenile()
         {
+            // Before the grid exists (the first load found no rows or failed) the page is built
+            // anew.
+            if (sfGrid == null)
+            {
+                SayfayiGetir();
+                return;
+            }
             await LoadingEkrani.Ac("");
 
             // VerileriGetir replaces Listemiz, so the grid must be pointed at the new collection

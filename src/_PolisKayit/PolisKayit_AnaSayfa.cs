@@ -71,13 +71,13 @@ namespace OtogarSistemiMobil._PolisKayit
 
             QRKodOkutBtn.Clicked += async (s, e) =>
             {
-                // Without camera permission the user is sent to the app settings page, but
-                // navigation to the scanner still happens right after, whatever the user chose
-                // there.
+                // Without camera permission the user is sent to the app settings page, and the
+                // scanner is not opened.
                 if(!await YF.IzinVerildiMi(YF.Izinler.Kamera))
                 {
                     await DisplayAlert("", "QR Kodu okutmak için uygulamanın kameranıza erişmesine izin verin!", "Tamam");
                     AppInfo.ShowSettingsUI();
+                    return;
                 }
 
                 YF.YonlendirmeYap(Navigation, new PolisKayit_QRKodOkut());

@@ -105,10 +105,15 @@ namespace OtogarSistemiMobil._PolisKayit
         /// </summary>
         public async void VerilerimiziYenile()
         {
+            // Before the grid exists (the first load found no rows or failed) the page is built
+            // anew.
+            if (sfGrid == null)
+            {
+                SayfayiGetir();
+                return;
+            }
             await LoadingEkrani.Ac("");
 
-            // Only reached from the grid's refresh command, after SayfayiGetir has created sfGrid;
-            // before that sfGrid is null.
             if (await VerileriGetir())
             {
                 sfGrid.ItemsSource = Listemiz;

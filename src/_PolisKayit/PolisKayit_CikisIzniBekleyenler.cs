@@ -96,6 +96,13 @@ namespace OtogarSistemiMobil._PolisKayit
         /// </summary>
         public async void VerilerimiziYenile()
         {
+            // Before the grid exists (the first load found no rows or failed) the page is built
+            // anew.
+            if (sfGrid == null)
+            {
+                SayfayiGetir();
+                return;
+            }
             await LoadingEkrani.Ac("");
 
             if (await VerileriGetir())
@@ -103,8 +110,6 @@ namespace OtogarSistemiMobil._PolisKayit
                 // VerileriGetir replaces Listemiz with a new collection, so the grid must be
                 // pointed at it again.
                 sfGrid.ItemsSource = Listemiz;
-                // The grid is only built when the first load returned rows, so sfGrid can be null
-                // here and this call would throw.
                 Filtrele();
             }
             else

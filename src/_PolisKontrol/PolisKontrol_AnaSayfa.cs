@@ -48,11 +48,12 @@ namespace OtogarSistemiMobil._PolisKontrol
             button_QR.Clicked += async delegate
             {
                 // If camera permission is not granted, the user is shown an alert and sent to the
-                // app settings, but the scan page is still opened afterwards.
+                // app settings, and the scan page is not opened.
                 if (!await YF.IzinVerildiMi(YF.Izinler.Kamera))
                 {
                     await DisplayAlert("", "QR Kodu okutmak için uygulamanın kameranıza erişmesine izin verin!", "Tamam");
                     AppInfo.ShowSettingsUI();
+                    return;
                 }
 
                 YF.YonlendirmeYap(Navigation, new PolisKontrol_QRKodOkut());

@@ -85,9 +85,14 @@ namespace OtogarSistemiMobil._PolisKontrol
 
         public async void VerilerimiziYenile()
         {
+            // Before the grid exists (the first load found no rows or failed) the page is built
+            // anew.
+            if (sfGrid == null)
+            {
+                SayfayiGetir();
+                return;
+            }
             await LoadingEkrani.Ac("");
-            // sfGrid is null if the first load found no rows or failed, so this path only works
-            // after the grid was built.
             if (await VerileriGetir())
             {
                 // Rebinds to the new collection before filtering, so an empty search box shows

@@ -84,6 +84,13 @@ namespace OtogarSistemiMobil._PolisKontrol
         /// </summary>
         public async void VerilerimiziYenile()
         {
+            // Before the grid exists (the first load found no rows or failed) the page is built
+            // anew.
+            if (sfGrid == null)
+            {
+                SayfayiGetir();
+                return;
+            }
             // The loading overlay is closed after both the success and the failure branch.
             await LoadingEkrani.Ac("");
             if (await VerileriGetir())

@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.Essentials: the served netstandard build throws on every call the app
 // makes, because the phone supplies these. Here they are device state that the phone stand-in
 // and tests set (connected and granted by default), and preferences kept in a file whose path
-// the variable OTOGAR_TERCIHLER gives (default: ~/.otogarsistemimobil/tercihler.txt).
+// the variable OTOGAR_TERCIHLER gives (default: ~/.otogarsistemimobil/tercihler.txt). Secure
+// storage stands in for the phone's keystore: a second file beside it ("….guvenli"), not encrypted.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,35 +44,70 @@ namespace Xamarin.Essentials
 
         public static string Get(string key, string defaultValue)
         {
-            lock (kilit)
-            {
-                return Oku().TryGetValue(key, out string deger) ? deger : defaultValue;
-            }
+            return Oku().TryGetValue(key, out string deger) ? deger : defaultValue;
         }
 
         public static void Set(string key, string value)
         {
-            lock (kilit)
-            {
-                var hepsi = Oku();
-                hepsi[key] = value ?? "";
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(Dosya)));
-                File.WriteAllLines(Dosya, hepsi.Select(x => Uri.EscapeDataString(x.Key) + "=" + Uri.EscapeDataString(x.Value)));
-            }
+            Degistir(Dosya, hepsi => hepsi[key] = value ?? "");
         }
 
-        static Dictionary<string, string> Oku()
+        public static void Remove(string key)
         {
+            Degistir(Dosya, hepsi => hepsi.Remove(key));
+        }
+
+        internal static Dictionary<string, string> Oku(string dosya = null)
+        {
+            dosya ??= Dosya;
             var hepsi = new Dictionary<string, string>();
-            if (!File.Exists(Dosya))
-                return hepsi;
-            foreach (string satir in File.ReadAllLines(Dosya))
+            lock (kilit)
             {
-                int i = satir.IndexOf('=');
-                if (i > 0)
-                    hepsi[Uri.UnescapeDataString(satir.Substring(0, i))] = Uri.UnescapeDataString(satir.Substring(i + 1));
+                if (!File.Exists(dosya))
+                    return hepsi;
+                foreach (string satir in File.ReadAllLines(dosya))
+                {
+                    int i = satir.IndexOf('=');
+                    if (i > 0)
+                        hepsi[Uri.UnescapeDataString(satir.Substring(0, i))] = Uri.UnescapeDataString(satir.Substring(i + 1));
+                }
             }
             return hepsi;
+        }
+
+        internal static void Degistir(string dosya, Action<Dictionary<string, string>> degisiklik)
+        {
+            lock (kilit)
+            {
+                var hepsi = Oku(dosya);
+                degisiklik(hepsi);
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(dosya)));
+                File.WriteAllLines(dosya, hepsi.Select(x => Uri.EscapeDataString(x.Key) + "=" + Uri.EscapeDataString(x.Value)));
+            }
+        }
+    }
+
+    public static class SecureStorage
+    {
+        static string Dosya => Preferences.Dosya + ".guvenli";
+
+        public static Task<string> GetAsync(string key)
+        {
+            return Task.FromResult(Preferences.Oku(Dosya).TryGetValue(key, out string deger) ? deger : null);
+        }
+
+        public static Task SetAsync(string key, string value)
+        {
+            if (value == null) throw new ArgumentNullException(nameof(value));
+            Preferences.Degistir(Dosya, hepsi => hepsi[key] = value);
+            return Task.CompletedTask;
+        }
+
+        public static bool Remove(string key)
+        {
+            bool vardi = false;
+            Preferences.Degistir(Dosya, hepsi => vardi = hepsi.Remove(key));
+            return vardi;
         }
     }
 

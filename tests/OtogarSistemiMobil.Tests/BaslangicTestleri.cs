@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -6,13 +7,17 @@ namespace OtogarSistemiMobil.Tests
     public class BaslangicTestleri : Telefonla
     {
         [Fact]
-        public void HatirlananGiris_DogrudanRolunAnaSayfasinaGirer()
+        public async Task HatirlananGiris_DogrudanRolunAnaSayfasinaGirer()
         {
             SunucuBaslat();
             Preferences.Set("TelefonNo", "5550000004");
-            Preferences.Set("Sifre", "1234");
+            Preferences.Set("Sifre", "1234"); // as an older version left it, in plain preferences
             Baslat();
             Assert.Contains("Sekmeler: [Ana Sayfa] | Profilim", Ekran);
+            Assert.Contains("[Buton: FİRMA RAPORU]", Ekran);
+            Assert.Equal("", Preferences.Get("Sifre", ""));
+            Assert.Equal("1234", await SecureStorage.GetAsync("Sifre"));
+            Baslat();
             Assert.Contains("[Buton: FİRMA RAPORU]", Ekran);
         }
 

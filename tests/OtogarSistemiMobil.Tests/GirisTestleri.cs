@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -52,7 +53,7 @@ namespace OtogarSistemiMobil.Tests
         [InlineData("5550000002", "ÇIKIŞ İZNİ BEKLEYENLER", "Mehmet Demir")]
         [InlineData("5550000003", "ÇIKIŞ DENETİMİ YAPILMAYANLAR", "Ali Kaya")]
         [InlineData("5550000004", "YILLIK GELİR RAPORU", "Zeynep Çelik")]
-        public void Giris_RolunAnaSayfasiniVeProfiliAcar(string telefonNo, string anaSayfaButonu, string adSoyad)
+        public async Task Giris_RolunAnaSayfasiniVeProfiliAcar(string telefonNo, string anaSayfaButonu, string adSoyad)
         {
             GirisYap(telefonNo);
             Assert.Contains("Sekmeler: [Ana Sayfa] | Profilim", Ekran);
@@ -60,7 +61,8 @@ namespace OtogarSistemiMobil.Tests
             K("bas Profilim");
             Assert.Contains(adSoyad, Ekran);
             Assert.Contains(telefonNo, Ekran);
-            Assert.Equal("1234", Preferences.Get("Sifre", ""));
+            Assert.Equal("1234", await SecureStorage.GetAsync("Sifre"));
+            Assert.Equal("", Preferences.Get("Sifre", ""));
         }
 
         [Fact]
@@ -72,14 +74,14 @@ namespace OtogarSistemiMobil.Tests
         }
 
         [Fact]
-        public void BeniHatirlaKapali_SifreSaklanmaz()
+        public async Task BeniHatirlaKapali_SifreSaklanmaz()
         {
             SunucuBaslat();
             Baslat();
             K("yaz 1 5550000002", "yaz 2 1234", "anahtar 1", "bas Giriş Yap");
             Assert.Contains("Sekmeler: [Ana Sayfa] | Profilim", Ekran);
             Assert.Equal("5550000002", Preferences.Get("TelefonNo", ""));
-            Assert.Equal("", Preferences.Get("Sifre", ""));
+            Assert.Null(await SecureStorage.GetAsync("Sifre"));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -22,7 +23,7 @@ namespace OtogarSistemiMobil.Tests
         }
 
         [Fact]
-        public void SifreDegistir_AltiKontrolSunucuVeBasariliDegisiklik()
+        public async Task SifreDegistir_AltiKontrolSunucuVeBasariliDegisiklik()
         {
             GirisYap("5550000002");
             K("bas Profilim", "bas Şifre Değiştir");
@@ -49,7 +50,7 @@ namespace OtogarSistemiMobil.Tests
             Assert.Contains("Şifreniz değiştirildi.", Ekran);
             K("bas Tamam");
             Assert.Contains("Sekmeler: Ana Sayfa | [Profilim]", Ekran);
-            Assert.Equal("abcd", Preferences.Get("Sifre", ""));
+            Assert.Equal("abcd", await SecureStorage.GetAsync("Sifre"));
         }
 
         [Fact]

@@ -1,4 +1,7 @@
+using OtogarSistemiMobil._PolisKayit;
 using System.Text.Json.Nodes;
+using Telefon;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace OtogarSistemiMobil.Tests
@@ -139,11 +142,28 @@ namespace OtogarSistemiMobil.Tests
             Assert.Contains("QR Kodu okutmak için uygulamanın kameranıza erişmesine izin verin!", Ekran);
             K("bas Tamam");
             Assert.Contains("* Ayarlar ekranı açıldı", Ekran);
-            K("bas Tamam");
+            Assert.DoesNotContain("### Uyarı", Ekran);
             Assert.Contains("Sekmeler: [Ana Sayfa] | Profilim", Ekran);
             Assert.DoesNotContain("[Kamera", Ekran);
             K("okut SEFER-0001");
             Assert.Contains("! Ekranda tarayan kamera yok", Ekran);
+            // The camera is allowed but storage is not: the scanner still needs both.
+            Permissions.Ayarla<Permissions.StorageRead>(PermissionStatus.Denied);
+            K("izin kamera ver", "bas QR KOD OKUT");
+            Assert.Contains("QR Kodu okutmak için uygulamanın kameranıza erişmesine izin verin!", Ekran);
+        }
+
+        [Fact]
+        public void PolisKayit_BosListeDisaridanYenilenince_TabloKurulur()
+        {
+            GirisYap("5550000006");
+            K("bas BUGÜN OKUTTUĞUM QR KODLAR");
+            Assert.Contains("Kayıt bulunmamaktadır", Ekran);
+            Assert.True(new WebServisIstemcisi().Insert_PolisKayit_QRKodOkut("SEFER-0001").Sonuc);
+            Cihaz.Ana.Calistir(() => PolisKayit_BugunOkuttugumQRKodlar.VerileriYenile());
+            K("");
+            Assert.Contains("Özet: 1 Kayıt", Ekran);
+            Assert.DoesNotContain("### Yükleniyor", Ekran);
         }
     }
 }

@@ -25,6 +25,7 @@ namespace OtogarSistemiMobil.Tests
         {
             Environment.SetEnvironmentVariable("OTOGAR_TERCIHLER", Path.Combine(Path.GetTempPath(), "otogar-test-" + Guid.NewGuid().ToString("N") + ".txt"));
             Permissions.Ayarla<Permissions.Camera>(PermissionStatus.Granted);
+            Permissions.Ayarla<Permissions.StorageRead>(PermissionStatus.Granted);
         }
 
         /// <summary>Starts the web service stand-in with the shipped seed, changed as the test says.</summary>
