@@ -135,6 +135,11 @@ namespace OtogarSistemiMobil
                 {
                     Current.MainPage = new NavigationPage(new AnaSayfa()) { BarTextColor = Color.Black };
                 }
+                else if (AcilistaInternetYok)
+                {
+                    // The remembered login is kept; it is tried again when the connection comes.
+                    Current.MainPage = new Giris();
+                }
                 else
                 {
                     CikisYap(false, "");

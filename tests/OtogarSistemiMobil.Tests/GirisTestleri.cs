@@ -28,6 +28,18 @@ namespace OtogarSistemiMobil.Tests
         }
 
         [Fact]
+        public async Task BaglantisizAcilis_HatirlananGirisBaglantiGelinceAcilir()
+        {
+            SunucuBaslat();
+            Preferences.Set("TelefonNo", "5550000003");
+            await SecureStorage.SetAsync("Sifre", "1234");
+            Baslat(agAcik: false);
+            Assert.Contains("[Buton: Giriş Yap]", Ekran);
+            K("ag acik");
+            Assert.Contains("[Buton: ÇIKIŞ DENETİMİ YAPILMAYANLAR]", Ekran);
+        }
+
+        [Fact]
         public void BosAlanlarlaGiris_UyarirVeButonYenidenCalisir()
         {
             Baslat(agAcik: false);
