@@ -44,7 +44,7 @@ namespace Xamarin.Essentials
 
         public static string Get(string key, string defaultValue)
         {
-            return Oku().TryGetValue(key, out string deger) ? deger : defaultValue;
+            return Oku(Dosya).TryGetValue(key, out string deger) ? deger : defaultValue;
         }
 
         public static void Set(string key, string value)
@@ -57,9 +57,8 @@ namespace Xamarin.Essentials
             Degistir(Dosya, hepsi => hepsi.Remove(key));
         }
 
-        internal static Dictionary<string, string> Oku(string dosya = null)
+        internal static Dictionary<string, string> Oku(string dosya)
         {
-            dosya ??= Dosya;
             var hepsi = new Dictionary<string, string>();
             lock (kilit)
             {
