@@ -16,8 +16,8 @@ namespace OtogarSistemiMobil
             }
 
             ButonKomut = GelenButonKomut;
-            Label Label1 = new Label() { FontSize = 75, Text = "\uF058", FontFamily = Fontlar.Fa_Solid, TextColor = Renkler.Yesil, Opacity = 0.8, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center };
-            Label Label2 = new Label() { Text = Mesaj, TextColor = Renkler.Siyah, Opacity = 0.8, FontSize = FontSizelar.Buyuk16, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center };
+            Label Lbl_Ikon = new Label() { FontSize = 75, Text = "\uF058", FontFamily = Fontlar.Fa_Solid, TextColor = Renkler.Yesil, Opacity = 0.8, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center };
+            Label Lbl_Mesaj = new Label() { Text = Mesaj, TextColor = Renkler.Siyah, Opacity = 0.8, FontSize = FontSizelar.Buyuk16, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center };
 
             Button BtnTamam = new Button()
             {
@@ -51,8 +51,8 @@ namespace OtogarSistemiMobil
                 },
                 Children =
                 {
-                    {Label1,0,0 },
-                    {Label2,0,1 },
+                    {Lbl_Ikon,0,0 },
+                    {Lbl_Mesaj,0,1 },
                     {BtnTamam,0,2 }
                 }
             };

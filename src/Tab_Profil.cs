@@ -31,7 +31,7 @@ namespace OtogarSistemiMobil
 			YFios.SetIPhoneSafeArea(this); BackgroundColor = Renkler.SayfaArkaGri;
 			// Stored statically so other pages can refresh the header after an edit; the latest
 			// constructed instance wins.
-			act_ProfilBilgileriniYenile  = ProfilBilgileriniYenie;
+			act_ProfilBilgileriniYenile  = ProfilBilgileriniYenile;
 
 			imgFoto = new FFCircleImage() { Source = App.Global_FotoURL, HeightRequest = 70 };
 			lblFoto = new Label { Text = "\uf2bd", FontSize = 70, FontFamily = Fontlar.Fa_Solid, Opacity = 0.4, TextColor = Color.Black };
@@ -152,7 +152,7 @@ namespace OtogarSistemiMobil
 		/// <summary>
 		/// Rereads the global name and phone; the photo is not updated here.
 		/// </summary>
-		public void ProfilBilgileriniYenie()
+		public void ProfilBilgileriniYenile()
 		{
 			lbl_IsimSoyisim.Text = App.Global_Adi + " " + App.Global_Soyadi;
 			lbl_TelefonNo.Text = App.Global_TelefonNo;

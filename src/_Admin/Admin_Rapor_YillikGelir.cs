@@ -73,13 +73,13 @@ namespace OtogarSistemiMobil._Admin
                 YBindingPath = "Sayi",
                 TooltipTemplate = new DataTemplate(() =>
                 {
-                    Label ali = new Label() { TextColor = Color.White, FontSize = 15, HorizontalOptions = LayoutOptions.End, FontAttributes = FontAttributes.Bold };
-                    ali.SetBinding(Label.TextProperty, new Binding("Metin"));
+                    Label metin = new Label() { TextColor = Color.White, FontSize = 15, HorizontalOptions = LayoutOptions.End, FontAttributes = FontAttributes.Bold };
+                    metin.SetBinding(Label.TextProperty, new Binding("Metin"));
 
-                    Label aliexp = new Label() { TextColor = Color.White, FontSize = 15, HorizontalOptions = LayoutOptions.End };
+                    Label rakam = new Label() { TextColor = Color.White, FontSize = 15, HorizontalOptions = LayoutOptions.End };
                     // Income values are shown with two decimals and a TL suffix, e.g. 1234.5
                     // appears as "1,234.50 TL" under an invariant-style culture.
-                    aliexp.SetBinding(Label.TextProperty, new Binding("Sayi", stringFormat: "{0:N2} TL"));
+                    rakam.SetBinding(Label.TextProperty, new Binding("Sayi", stringFormat: "{0:N2} TL"));
 
 
                     return new StackLayout
@@ -91,7 +91,7 @@ namespace OtogarSistemiMobil._Admin
                             Orientation = StackOrientation.Horizontal,
                             Children =
                             {
-                                ali
+                                metin
                             }
                             },
                             new StackLayout
@@ -100,7 +100,7 @@ namespace OtogarSistemiMobil._Admin
                                 Children =
                                 {
                                     new Label(){Text="Tutar: ", TextColor = Color.White, FontSize = 15,HorizontalOptions = LayoutOptions.FillAndExpand},
-                                    aliexp
+                                    rakam
                                 }
                             }
                         }

@@ -71,13 +71,13 @@ namespace OtogarSistemiMobil._Admin
                 YBindingPath = "Sayi",
                 TooltipTemplate = new DataTemplate(() =>
                 {
-                    Label ali = new Label() { TextColor = Color.White, FontSize = 15, HorizontalOptions = LayoutOptions.End, FontAttributes = FontAttributes.Bold };
-                    ali.SetBinding(Label.TextProperty, new Binding("Metin"));
+                    Label metin = new Label() { TextColor = Color.White, FontSize = 15, HorizontalOptions = LayoutOptions.End, FontAttributes = FontAttributes.Bold };
+                    metin.SetBinding(Label.TextProperty, new Binding("Metin"));
 
-                    Label aliexp = new Label() { TextColor = Color.White, FontSize = 15, HorizontalOptions = LayoutOptions.End };
+                    Label rakam = new Label() { TextColor = Color.White, FontSize = 15, HorizontalOptions = LayoutOptions.End };
                     // Trip counts are whole numbers, shown with group separators and no decimals,
                     // e.g. 12345 becomes "12,345".
-                    aliexp.SetBinding(Label.TextProperty, new Binding("Sayi", stringFormat: "{0:N0}"));
+                    rakam.SetBinding(Label.TextProperty, new Binding("Sayi", stringFormat: "{0:N0}"));
 
                     return new StackLayout
                     {
@@ -88,7 +88,7 @@ namespace OtogarSistemiMobil._Admin
                             Orientation = StackOrientation.Horizontal,
                             Children =
                             {
-                                ali
+                                metin
                             }
                             },
                             new StackLayout
@@ -96,7 +96,7 @@ namespace OtogarSistemiMobil._Admin
                                 Orientation = StackOrientation.Horizontal,
                                 Children =
                                 {
-                                    aliexp,
+                                    rakam,
                                     new Label(){Text="Sefer", TextColor = Color.White, FontSize = 15,HorizontalOptions = LayoutOptions.FillAndExpand}
                                 }
                             }

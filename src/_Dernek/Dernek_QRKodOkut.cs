@@ -35,9 +35,9 @@ namespace OtogarSistemiMobil._Dernek
             #region QR Kod Okuma Aktivitesi
             // The callback only forwards the decoded text; all network work and popups happen in
             // IslemYap.
-            zx = new QROkutView((string resut) =>
+            zx = new QROkutView((string kod) =>
             {
-                IslemYap(resut);
+                IslemYap(kod);
             });
 
             // Host for the scanner; the scanner is attached and detached through this view's

@@ -34,7 +34,7 @@ namespace OtogarSistemiMobil._PolisKayit
             };
 
             // Every decoded code is passed to IslemYap.
-            zx = new QROkutView(resut => IslemYap(resut));
+            zx = new QROkutView(kod => IslemYap(kod));
 
             zxCV = new ContentView
             {
