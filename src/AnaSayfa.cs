@@ -40,7 +40,7 @@ namespace OtogarSistemiMobil
 
             Image img_TopIcon = new Image
             {
-                Source = (ImageSource)Ikonlar.Logo_YatayYazi,
+                Source = Ikonlar.Logo_YatayYazi,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
                 HeightRequest = 55

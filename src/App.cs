@@ -161,7 +161,7 @@ namespace OtogarSistemiMobil
 
         public static bool GuncellemeVarMi()
         {
-            if (Convert.ToInt32(Giris_SQLdekiSonSurum) > Convert.ToInt32(Versiyon))
+            if (Giris_SQLdekiSonSurum > Versiyon)
             {
                 if (Giris_ZorunluMu == "Evet")
                 {

@@ -328,7 +328,7 @@ namespace OtogarSistemiMobil
         {
             string Sonuc = string.Format("% {0:N2}", GelenSayi);
 
-            if (Sonuc.Contains(",00")==true)
+            if (Sonuc.Contains(",00"))
                 Sonuc = Sonuc.Replace(",00", "");
 
             return Sonuc;
@@ -469,12 +469,12 @@ namespace OtogarSistemiMobil
             // tr-TR.
             if (gelen > 1000000000)
             {
-                decimal milyar = Convert.ToDecimal(gelen / 1000000000);
+                decimal milyar = gelen / 1000000000;
                 Sonuc = String.Format("{0:N" + KacHane.ToString() + "}", milyar) + " Milyar";
             }
             else if (gelen < 1000000000 && gelen > 1000000)
             {
-                decimal milyon = Convert.ToDecimal(gelen / 1000000);
+                decimal milyon = gelen / 1000000;
                 Sonuc = String.Format("{0:N" + KacHane.ToString() + "}", milyon) + " Milyon";
             }
             else

@@ -88,7 +88,7 @@ namespace OtogarSistemiMobil._PolisKayit
                     filteredItems = filteredItems.Where(x =>
                                                         x.TarihSaat.ToString("dd.MM.yyyy HH:mm").ToLower().Contains(Kelimeler[i])
                                                         || x.FirmaAdi.ToLower().Contains(Kelimeler[i])
-                                                        || x.Plaka.ToString().ToLower().Contains(Kelimeler[i])
+                                                        || x.Plaka.ToLower().Contains(Kelimeler[i])
                                                         || x.SoforAdiSoyadi.ToLower().Contains(Kelimeler[i])).ToList();
                 }
 

@@ -81,7 +81,7 @@ namespace OtogarSistemiMobil._PolisKayit
                     // Dates are matched in the form "dd.MM.yyyy HH:mm", so typing "05.03" finds
                     // departures on that day and month. A null Arac, SoforAdiSoyadi or VarisYeri
                     // would throw here.
-                    KayitlarimizinListesi = KayitlarimizinListesi.Where(x => x.HareketTarihSaat.ToString("dd.MM.yyyy HH:mm").ToLower().Contains(Kelimeler[i]) || x.Arac.ToLower().Contains(Kelimeler[i]) || x.SoforAdiSoyadi.ToString().ToLower().Contains(Kelimeler[i]) || x.VarisYeri.ToLower().Contains(Kelimeler[i])).ToList();
+                    KayitlarimizinListesi = KayitlarimizinListesi.Where(x => x.HareketTarihSaat.ToString("dd.MM.yyyy HH:mm").ToLower().Contains(Kelimeler[i]) || x.Arac.ToLower().Contains(Kelimeler[i]) || x.SoforAdiSoyadi.ToLower().Contains(Kelimeler[i]) || x.VarisYeri.ToLower().Contains(Kelimeler[i])).ToList();
                 }
                 // For example, searching "ankara" with 3 matches gives the title "'ankara' arama
                 // sonucu - 3".

@@ -67,7 +67,7 @@ namespace OtogarSistemiMobil._PolisKontrol
                         // time, not the two-line form the grid displays.
                         Donecek = Donecek.Where(x => x.HareketTarihSaat.ToString("dd.MM.yyyy HH:mm").ToLower().Contains(Kelimeler[i]) ||
                         x.Arac.ToLower().Contains(Kelimeler[i]) ||
-                        x.SoforAdiSoyadi.ToString().ToLower().Contains(Kelimeler[i]) ||
+                        x.SoforAdiSoyadi.ToLower().Contains(Kelimeler[i]) ||
                         x.VarisYeri.ToLower().Contains(Kelimeler[i])).ToList();
                     }
                     // The title shows the search term and the number of hits, e.g. "'ankara' arama
