@@ -35,7 +35,7 @@ namespace OtogarSistemiMobil
 
 			imgFoto = new FFCircleImage() { Source = App.Global_FotoURL, HeightRequest = 70 };
 			lblFoto = new Label { Text = "\uf2bd", FontSize = 70, FontFamily = Fontlar.Fa_Solid, Opacity = 0.4, TextColor = Color.Black };
-			lbl_IsimSoyisim = new Label { Text = App.Global_Adi + " " + App.Global_Soyadi, FontSize = 18, FontFamily = Fontlar.universBold, TextColor = Color.Black };
+			lbl_IsimSoyisim = new Label { Text = App.Global_Adi + " " + App.Global_Soyadi, FontSize = FontSizelar.Buyuk18, FontFamily = Fontlar.universBold, TextColor = Color.Black };
 			lbl_TelefonNo = new Label { Text = App.Global_TelefonNo, FontSize = 15, Opacity = 0.4, FontFamily = Fontlar.univers, TextColor = Color.Black };
 			stck_Bilgi = new StackLayout { Children = { lbl_IsimSoyisim, lbl_TelefonNo }, Padding = 0, Spacing = 1, VerticalOptions = LayoutOptions.Center };
 			stck = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.Center, Padding = new Thickness(5, 15, 5, 5), Spacing = 12 };

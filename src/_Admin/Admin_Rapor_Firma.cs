@@ -22,8 +22,8 @@ namespace OtogarSistemiMobil._Admin
         /// </summary>
         SfDataGrid sfGrid;
 
-        public DatePicker BaslTarihimiz = new DatePicker { Format = "dd.MM.yyyy", FontSize = 14, HorizontalOptions = LayoutOptions.FillAndExpand };
-        public DatePicker BitisTarihimiz = new DatePicker { Format = "dd.MM.yyyy", FontSize = 14, HorizontalOptions = LayoutOptions.FillAndExpand };
+        public DatePicker BaslTarihimiz = new DatePicker { Format = "dd.MM.yyyy", FontSize = FontSizelar.Buyuk14, HorizontalOptions = LayoutOptions.FillAndExpand };
+        public DatePicker BitisTarihimiz = new DatePicker { Format = "dd.MM.yyyy", FontSize = FontSizelar.Buyuk14, HorizontalOptions = LayoutOptions.FillAndExpand };
         /// <summary>
         /// Replaced by a new instance on every fetch, so anything bound to an earlier instance
         /// keeps showing the old rows until ItemsSource is assigned again.
@@ -131,7 +131,7 @@ namespace OtogarSistemiMobil._Admin
                         Template = new DataTemplate(() =>
                         {
                             var grid = new Grid();
-                            Label countLbl = new Label { FontSize = 11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
+                            Label countLbl = new Label { FontSize = FontSizelar.Kucuk11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
                             // The company total is the number of bound rows, e.g. 3 rows give "3
                             // Firma"; it does not depend on the CountAggregate setting.
                             countLbl.Text = (sfGrid.ItemsSource as IEnumerable<mo_Admin_Rapor_Firma>).Count() + " Firma";
@@ -148,7 +148,7 @@ namespace OtogarSistemiMobil._Admin
                         Template = new DataTemplate(() =>
                         {
                             var grid = new Grid();
-                            Label countLbl = new Label { FontSize = 11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
+                            Label countLbl = new Label { FontSize = FontSizelar.Kucuk11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
                             // N0 formats using the current culture with no decimals, e.g. a sum of
                             // 1234 shows as "1,234 Araç" in an English culture and "1.234 Araç" in
                             // Turkish.
@@ -166,7 +166,7 @@ namespace OtogarSistemiMobil._Admin
                         Template = new DataTemplate(() =>
                         {
                             var grid = new Grid();
-                            Label countLbl = new Label { FontSize = 11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
+                            Label countLbl = new Label { FontSize = FontSizelar.Kucuk11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
                             countLbl.Text = $"{(sfGrid.ItemsSource as IEnumerable<mo_Admin_Rapor_Firma>).Sum(x => x.SoforSayisi):N0} Şoför";
                             grid.Children.Add(countLbl, 0, 0);
                             return new ViewCell() { View = grid };
@@ -181,7 +181,7 @@ namespace OtogarSistemiMobil._Admin
                         Template = new DataTemplate(() =>
                         {
                             var grid = new Grid();
-                            Label countLbl = new Label { FontSize = 11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
+                            Label countLbl = new Label { FontSize = FontSizelar.Kucuk11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
                             countLbl.Text = $"{(sfGrid.ItemsSource as IEnumerable<mo_Admin_Rapor_Firma>).Sum(x => x.SeferSayisi):N0} Sefer";
                             grid.Children.Add(countLbl, 0, 0);
                             return new ViewCell() { View = grid };
@@ -254,7 +254,7 @@ namespace OtogarSistemiMobil._Admin
                         RowDefinitions = { new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) } }
                     };
 
-                    Label baslLbl = new Label { Text = "Tarih Aralığı", FontSize = 12, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold };
+                    Label baslLbl = new Label { Text = "Tarih Aralığı", FontSize = FontSizelar.Orta, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold };
                     filtreGrid.Children.Add(baslLbl, 0, 0);
                     filtreGrid.Children.Add(BaslTarihimiz, 1, 0);
                     filtreGrid.Children.Add(BitisTarihimiz, 2, 0);
@@ -288,7 +288,7 @@ namespace OtogarSistemiMobil._Admin
                         RowDefinitions = { new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) } }
                     };
 
-                    Label baslLbl = new Label { Text = "Tarih Aralığı", FontSize = 12, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold };
+                    Label baslLbl = new Label { Text = "Tarih Aralığı", FontSize = FontSizelar.Orta, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold };
                     filtreGrid.Children.Add(baslLbl, 0, 0);
                     filtreGrid.Children.Add(BaslTarihimiz, 1, 0);
                     filtreGrid.Children.Add(BitisTarihimiz, 2, 0);

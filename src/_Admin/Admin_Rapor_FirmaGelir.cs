@@ -17,13 +17,13 @@ namespace OtogarSistemiMobil._Admin
         public DatePicker BaslTarihimiz = new DatePicker
         {
             Format = "dd.MM.yyyy",
-            FontSize = 14,
+            FontSize = FontSizelar.Buyuk14,
             HorizontalOptions = LayoutOptions.FillAndExpand
         };
         public DatePicker BitisTarihimiz = new DatePicker
         {
             Format = "dd.MM.yyyy",
-            FontSize = 14,
+            FontSize = FontSizelar.Buyuk14,
             HorizontalOptions = LayoutOptions.FillAndExpand
         };
 
@@ -129,7 +129,7 @@ namespace OtogarSistemiMobil._Admin
                             Grid grid = new Grid();
                             Label txtFirma = new Label
                             {
-                                FontSize = 11,
+                                FontSize = FontSizelar.Kucuk11,
                                 FontAttributes = FontAttributes.Bold,
                                 TextColor = Color.Black,
                                 HorizontalTextAlignment = TextAlignment.Center,
@@ -155,7 +155,7 @@ namespace OtogarSistemiMobil._Admin
                             Grid grid = new Grid();
                             Label txtSeferler = new Label
                             {
-                                FontSize = 11,
+                                FontSize = FontSizelar.Kucuk11,
                                 FontAttributes = FontAttributes.Bold,
                                 TextColor = Color.Black,
                                 HorizontalTextAlignment = TextAlignment.Center,
@@ -180,7 +180,7 @@ namespace OtogarSistemiMobil._Admin
                             Grid grid = new Grid();
                             Label txtTutar = new Label
                             {
-                                FontSize = 11,
+                                FontSize = FontSizelar.Kucuk11,
                                 FontAttributes = FontAttributes.Bold,
                                 TextColor = Color.Black,
                                 HorizontalTextAlignment = TextAlignment.Center,
@@ -273,7 +273,7 @@ namespace OtogarSistemiMobil._Admin
                         new Label
                         {
                             Text = "Tarih Aralığı",
-                            FontSize = 12,
+                            FontSize = FontSizelar.Orta,
                             VerticalOptions = LayoutOptions.Center,
                             FontAttributes = FontAttributes.Bold
                         }, 0, 0);
@@ -348,7 +348,7 @@ namespace OtogarSistemiMobil._Admin
                         new Label
                         {
                             Text = "Tarih Aralığı",
-                            FontSize = 12,
+                            FontSize = FontSizelar.Orta,
                             VerticalOptions = LayoutOptions.Center,
                             FontAttributes = FontAttributes.Bold
                         }, 0, 0);

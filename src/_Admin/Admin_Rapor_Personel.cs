@@ -12,9 +12,9 @@ namespace OtogarSistemiMobil._Admin
     public class Admin_Rapor_Personel : ContentPage
     {
         SfDataGrid sfGrid;
-        public DatePicker BaslTarihimiz = new DatePicker { Format = "dd.MM.yyyy", FontSize = 14, HorizontalOptions = LayoutOptions.FillAndExpand };
+        public DatePicker BaslTarihimiz = new DatePicker { Format = "dd.MM.yyyy", FontSize = FontSizelar.Buyuk14, HorizontalOptions = LayoutOptions.FillAndExpand };
 
-        public DatePicker BitisTarihimiz = new DatePicker { Format = "dd.MM.yyyy", FontSize = 14, HorizontalOptions = LayoutOptions.FillAndExpand };
+        public DatePicker BitisTarihimiz = new DatePicker { Format = "dd.MM.yyyy", FontSize = FontSizelar.Buyuk14, HorizontalOptions = LayoutOptions.FillAndExpand };
 
         public ObservableCollection<mo_Admin_Rapor_Personel> Listemiz = new ObservableCollection<mo_Admin_Rapor_Personel>();
 
@@ -123,7 +123,7 @@ namespace OtogarSistemiMobil._Admin
                             Label lbl = new Label
                             {
                                 Text = (sfGrid.ItemsSource as IEnumerable<mo_Admin_Rapor_Personel>).Count() + " Personel",
-                                FontSize = 11,
+                                FontSize = FontSizelar.Kucuk11,
                                 FontAttributes = FontAttributes.Bold,
                                 TextColor = Color.Black,
                                 HorizontalTextAlignment = TextAlignment.Center,
@@ -146,7 +146,7 @@ namespace OtogarSistemiMobil._Admin
                             Label lbl = new Label
                             {
                                 Text = string.Format("{0:N0} Sefer", (sfGrid.ItemsSource as IEnumerable<mo_Admin_Rapor_Personel>).Sum(x => x.SeferSayisi)),
-                                FontSize = 11,
+                                FontSize = FontSizelar.Kucuk11,
                                 FontAttributes = FontAttributes.Bold,
                                 TextColor = Color.Black,
                                 HorizontalTextAlignment = TextAlignment.Center,
@@ -169,7 +169,7 @@ namespace OtogarSistemiMobil._Admin
                             Label lbl = new Label
                             {
                                 Text = string.Format("{0:C0}", (sfGrid.ItemsSource as IEnumerable<mo_Admin_Rapor_Personel>).Sum(x => x.Tutar)),
-                                FontSize = 11,
+                                FontSize = FontSizelar.Kucuk11,
                                 FontAttributes = FontAttributes.Bold,
                                 TextColor = Color.Black,
                                 HorizontalTextAlignment = TextAlignment.Center,
@@ -225,7 +225,7 @@ namespace OtogarSistemiMobil._Admin
                     grd.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                     grd.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                     grd.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
-                    Label lbl = new Label { Text = "Tarih Aralığı", FontSize = 12, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold };
+                    Label lbl = new Label { Text = "Tarih Aralığı", FontSize = FontSizelar.Orta, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold };
 
                     grd.Children.Add(lbl, 0, 0);
                     // The same DatePicker instances are moved into each newly built layout, so
@@ -249,7 +249,7 @@ namespace OtogarSistemiMobil._Admin
                     grd.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                     grd.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                     grd.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
-                    Label lbl = new Label { Text = "Tarih Aralığı", FontSize = 12, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold };
+                    Label lbl = new Label { Text = "Tarih Aralığı", FontSize = FontSizelar.Orta, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold };
                     grd.Children.Add(lbl, 0, 0);
                     grd.Children.Add(BaslTarihimiz, 1, 0);
                     grd.Children.Add(BitisTarihimiz, 2, 0);

@@ -134,7 +134,7 @@ namespace OtogarSistemiMobil._Admin
                                 new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) },
                             },
                     };
-                    Filtreleme.Children.Add(new Label { Text = "Yıl", FontSize = 12, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold }, 0, 0);
+                    Filtreleme.Children.Add(new Label { Text = "Yıl", FontSize = FontSizelar.Orta, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold }, 0, 0);
                     // The same Picker_Yil instance is moved into each new layout, so the chosen
                     // year and its handler carry over between reloads.
                     Filtreleme.Children.Add(Picker_Yil, 1, 0);
@@ -187,7 +187,7 @@ namespace OtogarSistemiMobil._Admin
                                 },
                                 Children =
                                 {
-                                    {new Label { Text = "Yıl",  FontSize = 12, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold }, 0, 0},
+                                    {new Label { Text = "Yıl",  FontSize = FontSizelar.Orta, VerticalOptions = LayoutOptions.Center, FontAttributes = FontAttributes.Bold }, 0, 0},
                                     {Picker_Yil, 1, 0}
                                 }
                             },

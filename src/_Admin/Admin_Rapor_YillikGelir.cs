@@ -149,7 +149,7 @@ namespace OtogarSistemiMobil._Admin
                 },
                         RowDefinitions = { new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) } }
                     };
-                    TustakiKisim.Children.Add(new Label() { Text = "Yıl", VerticalOptions = LayoutOptions.Center, FontSize = 12, FontAttributes = FontAttributes.Bold }, 0, 0);
+                    TustakiKisim.Children.Add(new Label() { Text = "Yıl", VerticalOptions = LayoutOptions.Center, FontSize = FontSizelar.Orta, FontAttributes = FontAttributes.Bold }, 0, 0);
                     // The same Picker_Yil instance is moved into each newly built layout so the
                     // selected year and its handler survive a rebuild; a view can only have one
                     // parent at a time.
@@ -187,7 +187,7 @@ namespace OtogarSistemiMobil._Admin
                 },
                         RowDefinitions = { new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) } }
                     };
-                    PageKisim.Children.Add(new Label() { Text = "Yıl", VerticalOptions = LayoutOptions.Center, FontSize = 12, FontAttributes = FontAttributes.Bold }, 0, 0);
+                    PageKisim.Children.Add(new Label() { Text = "Yıl", VerticalOptions = LayoutOptions.Center, FontSize = FontSizelar.Orta, FontAttributes = FontAttributes.Bold }, 0, 0);
                     // The picker stays available on the empty view so another year can be chosen
                     // without leaving the page.
                     PageKisim.Children.Add(Picker_Yil, 1, 0);

@@ -146,7 +146,7 @@ namespace OtogarSistemiMobil._Admin
                 },
                         RowDefinitions = { new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) } }
                     };
-                    TustakiKisim.Children.Add(new Label() { Text = "Yıl", VerticalOptions = LayoutOptions.Center, FontSize = 12, FontAttributes = FontAttributes.Bold }, 0, 0);
+                    TustakiKisim.Children.Add(new Label() { Text = "Yıl", VerticalOptions = LayoutOptions.Center, FontSize = FontSizelar.Orta, FontAttributes = FontAttributes.Bold }, 0, 0);
                     // Picker_Yil is reused rather than recreated so its selection and event
                     // handler persist; adding it here detaches it from the previous layout.
                     TustakiKisim.Children.Add(Picker_Yil, 1, 0);
@@ -184,7 +184,7 @@ namespace OtogarSistemiMobil._Admin
                 },
                         RowDefinitions = { new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) } }
                     };
-                    PageKisim.Children.Add(new Label() { Text = "Yıl", VerticalOptions = LayoutOptions.Center, FontSize = 12, FontAttributes = FontAttributes.Bold }, 0, 0);
+                    PageKisim.Children.Add(new Label() { Text = "Yıl", VerticalOptions = LayoutOptions.Center, FontSize = FontSizelar.Orta, FontAttributes = FontAttributes.Bold }, 0, 0);
                     // Keeping the picker on the empty view lets the user switch to another year
                     // from here.
                     PageKisim.Children.Add(Picker_Yil, 1, 0);

@@ -181,7 +181,7 @@ namespace OtogarSistemiMobil._Dernek
                                 Label lbl_Ozet = new Label
                                 {
                                     Text = (sfGrid.ItemsSource as IEnumerable<mo_Dernek_QROkutulanlar>).Count().ToString() + " Kayıt",
-                                    FontSize = 11,
+                                    FontSize = FontSizelar.Kucuk11,
                                     VerticalOptions = LayoutOptions.Center,
                                     FontAttributes = FontAttributes.Bold,
                                     TextColor = Color.Black,

@@ -51,7 +51,7 @@ namespace OtogarSistemiMobil._Dernek
             #endregion
 
             #region Butonlar
-            Button btn_flas = new Button { FontFamily = Fontlar.Fa_Solid, Text = "\uF0E7", BackgroundColor = Renkler.Mavi, HeightRequest = 50, WidthRequest = 50, TextColor = Renkler.Beyaz, FontSize = 25, CornerRadius = 25, VerticalOptions = LayoutOptions.End };
+            Button btn_flas = new Button { FontFamily = Fontlar.Fa_Solid, Text = "\uF0E7", BackgroundColor = Renkler.Mavi, HeightRequest = 50, WidthRequest = 50, TextColor = Renkler.Beyaz, FontSize = FontSizelar.Buyuk25, CornerRadius = 25, VerticalOptions = LayoutOptions.End };
             btn_flas.Clicked += (s, e) =>
             {
 
@@ -68,7 +68,7 @@ namespace OtogarSistemiMobil._Dernek
                 zx.ToggleTorch();
             };
 
-            Button btn_Farkli = new Button { FontFamily = Fontlar.Fa_Solid, Text = "\uF079", BackgroundColor = Renkler.Mavi, HeightRequest = 50, WidthRequest = 50, TextColor = Renkler.Beyaz, FontSize = 25, CornerRadius = 25, VerticalOptions = LayoutOptions.End };
+            Button btn_Farkli = new Button { FontFamily = Fontlar.Fa_Solid, Text = "\uF079", BackgroundColor = Renkler.Mavi, HeightRequest = 50, WidthRequest = 50, TextColor = Renkler.Beyaz, FontSize = FontSizelar.Buyuk25, CornerRadius = 25, VerticalOptions = LayoutOptions.End };
             btn_Farkli.Clicked += (s, e) =>
             {
                 // Detaching and re-attaching the scanner forces it to reopen the camera, so the

@@ -175,7 +175,7 @@ namespace OtogarSistemiMobil._PolisKayit
                                         Label SumTxt = new Label()
                                         {
                                             Text = sfGrid.ItemsSource is IEnumerable<mo_PolisKayit_QROkutulanlar> ? (sfGrid.ItemsSource as IEnumerable<mo_PolisKayit_QROkutulanlar>).Count().ToString() + " Kayıt"  : "0 Kayıt",
-                                            FontSize = 11,
+                                            FontSize = FontSizelar.Kucuk11,
                                             FontAttributes = FontAttributes.Bold,
                                             TextColor = Color.Black,
                                             VerticalOptions = LayoutOptions.Center,

@@ -163,7 +163,7 @@ namespace OtogarSistemiMobil._PolisKayit
                             Grid grid = new Grid();
                             Label lbl = new Label
                             {
-                                FontSize = 11,
+                                FontSize = FontSizelar.Kucuk11,
                                 FontAttributes = FontAttributes.Bold,
                                 TextColor = Color.Black,
                                 HorizontalTextAlignment = TextAlignment.Center,

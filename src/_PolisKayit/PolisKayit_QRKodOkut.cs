@@ -50,7 +50,7 @@ namespace OtogarSistemiMobil._PolisKayit
                 HeightRequest = 50,
                 WidthRequest = 50,
                 TextColor = Renkler.Beyaz,
-                FontSize = 25,
+                FontSize = FontSizelar.Buyuk25,
                 CornerRadius = 25,
                 VerticalOptions = LayoutOptions.End,
             };
@@ -78,7 +78,7 @@ namespace OtogarSistemiMobil._PolisKayit
                 HeightRequest = 50,
                 WidthRequest = 50,
                 TextColor = Renkler.Beyaz,
-                FontSize = 25,
+                FontSize = FontSizelar.Buyuk25,
                 CornerRadius = 25,
                 VerticalOptions = LayoutOptions.End,
             };

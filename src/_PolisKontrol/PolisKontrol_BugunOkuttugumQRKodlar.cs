@@ -161,7 +161,7 @@ namespace OtogarSistemiMobil._PolisKontrol
                         Template = new DataTemplate(() =>
                         {
                             Grid MainGrid = new Grid();
-                            Label lbl_SayiBilgi = new Label { FontSize = 11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
+                            Label lbl_SayiBilgi = new Label { FontSize = FontSizelar.Kucuk11, FontAttributes = FontAttributes.Bold, TextColor = Color.Black, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center };
                             // Counts the rows currently bound, so after a search it shows the
                             // filtered count, not the full list.
                             lbl_SayiBilgi.Text = ((sfGrid.ItemsSource as IEnumerable<mo_PolisKontrol_QROkutulanlar>).Count()).ToString() + " Kayıt";

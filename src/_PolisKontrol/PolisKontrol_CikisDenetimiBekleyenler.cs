@@ -149,7 +149,7 @@ namespace OtogarSistemiMobil._PolisKontrol
                             Grid gridFooter = new Grid();
                             Label label = new Label
                             {
-                                FontSize = 11,
+                                FontSize = FontSizelar.Kucuk11,
                                 FontAttributes = FontAttributes.Bold,
                                 TextColor = Color.Black,
                                 VerticalOptions = LayoutOptions.Center,

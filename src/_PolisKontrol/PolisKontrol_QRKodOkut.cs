@@ -42,7 +42,7 @@ namespace OtogarSistemiMobil._PolisKontrol
                     HeightRequest = 50,
                     WidthRequest = 50,
                     TextColor = Renkler.Beyaz,
-                    FontSize = 25,
+                    FontSize = FontSizelar.Buyuk25,
                     CornerRadius = 25,
                     VerticalOptions = LayoutOptions.End
                 };
@@ -68,7 +68,7 @@ namespace OtogarSistemiMobil._PolisKontrol
                     HeightRequest = 50,
                     WidthRequest = 50,
                     TextColor = Renkler.Beyaz,
-                    FontSize = 25,
+                    FontSize = FontSizelar.Buyuk25,
                     CornerRadius = 25,
                     VerticalOptions = LayoutOptions.End
                 };
